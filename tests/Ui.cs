@@ -76,3 +76,72 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    public static class FormExtensions
+    {
+        public static T Get<T>(this Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>The plug-in form that is open.</summary>
+        public static Form OpenPluginForm()
+        {
+            return Application.OpenForms.Cast<Form>().Single(f => f.GetType().Namespace == "Rendalio_Teleport_Plugin");
+        }
+    }
+
+    /// <summary>The database of the sample module's leg_master.ini.</summary>
+    public static class Db
+    {
+        public const string ConString = "SERVER=127.0.0.1;PORT=3307;DATABASE=leg_sample;UID=leg;PASSWORD=legpass;";
+
+        public static void Exec(string sql)
+        {
+            using (MySql.Data.MySqlClient.MySqlConnection conn = new MySql.Data.MySqlClient.MySqlConnection(ConString))
+            {
+                conn.Open();
+                new MySql.Data.MySqlClient.MySqlCommand(sql, conn).ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>The first column of each row.</summary>
+        public static List<string> Column(string sql)
+        {
+            List<string> values = new List<string>();
+            using (MySql.Data.MySqlClient.MySqlConnection conn = new MySql.Data.MySqlClient.MySqlConnection(ConString))
+            {
+                conn.Open();
+                using (MySql.Data.MySqlClient.MySqlDataReader reader = new MySql.Data.MySqlClient.MySqlCommand(sql, conn).ExecuteReader())
+                    while (reader.Read())
+                        values.Add(Convert.ToString(reader.GetValue(0)));
+            }
+            return values;
+        }
+
+        public static List<string> Tables(string prefix)
+        {
+            return Column("SHOW TABLES LIKE '" + prefix + "\\_%'");
+        }
+
+        public static List<string> Columns(string table)
+        {
+            return Column("SHOW COLUMNS FROM `" + table + "`");
+        }
+
+        /// <summary>A table prefix no other test uses.</summary>
+        public static string NewPrefix()
+        {
+            return "t" + Guid.NewGuid().ToString("N").Substring(0, 10);
+        }
+
+        public static void DropTables(params string[] prefixes)
+        {
+            foreach (string prefix in prefixes)
+                foreach (string table in Tables(prefix))
+                    Exec("DROP TABLE `" + table + "`");
+        }
+    }
+}

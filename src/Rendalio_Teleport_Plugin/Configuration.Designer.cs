@@ -348,14 +348,14 @@ namespace Rendalio_Teleport_Plugin
                         MySqlConnection mycnn2 = new MySqlConnection(mysConnect.ConString);
                         MySqlCommand mycmd2 = new MySqlCommand(sqlSelect2, mycnn2);
                         mycmd2.Parameters.AddWithValue("@schema", myMasterConfig.Database ?? "");
-                        mycmd2.Parameters.AddWithValue("@table", myConfig.TeleDBPrefix + "_portals");
+                        mycmd2.Parameters.AddWithValue("@table", textboxTablePrefix.Text + "_portals");
                         mycnn2.Open();
                         MySqlDataReader myrdr2 = mycmd2.ExecuteReader();
                         myrdr2.Read();
                         if (Convert.ToInt32(myrdr2.GetString(0)) != 1)
                         {
                             // System version 2.1 or higher.
-                            SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(myConfig.TeleDBPrefix) + "_portals` ADD `MaxPlayers` int(11)", 0);
+                            SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(textboxTablePrefix.Text) + "_portals` ADD `MaxPlayers` int(11)", 0);
                         }
                         myrdr2.Close();
                         mycnn2.Close();
@@ -367,14 +367,14 @@ namespace Rendalio_Teleport_Plugin
                         MySqlConnection mycnn3 = new MySqlConnection(mysConnect.ConString);
                         MySqlCommand mycmd3 = new MySqlCommand(sqlSelect3, mycnn3);
                         mycmd3.Parameters.AddWithValue("@schema", myMasterConfig.Database ?? "");
-                        mycmd3.Parameters.AddWithValue("@table", myConfig.TeleDBPrefix + "_instances");
+                        mycmd3.Parameters.AddWithValue("@table", textboxTablePrefix.Text + "_instances");
                         mycnn3.Open();
                         MySqlDataReader myrdr3 = mycmd3.ExecuteReader();
                         myrdr3.Read();
                         if (Convert.ToInt32(myrdr3.GetString(0)) != 1)
                         {
                             // System version 2.1 or higher.
-                            SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(myConfig.TeleDBPrefix) + "_instances` ADD `Hosted` int(11) NOT NULL", 0);
+                            SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(textboxTablePrefix.Text) + "_instances` ADD `Hosted` int(11) NOT NULL", 0);
                         }
                         myrdr3.Close();
                         mycnn3.Close();
@@ -386,14 +386,14 @@ namespace Rendalio_Teleport_Plugin
                         MySqlConnection mycnn4 = new MySqlConnection(mysConnect.ConString);
                         MySqlCommand mycmd4 = new MySqlCommand(sqlSelect4, mycnn4);
                         mycmd4.Parameters.AddWithValue("@schema", myMasterConfig.Database ?? "");
-                        mycmd4.Parameters.AddWithValue("@table", myConfig.TeleDBPrefix + "_portals");
+                        mycmd4.Parameters.AddWithValue("@table", textboxTablePrefix.Text + "_portals");
                         mycnn4.Open();
                         MySqlDataReader myrdr4 = mycmd4.ExecuteReader();
                         myrdr4.Read();
                         if (Convert.ToInt32(myrdr4.GetString(0)) != 1)
                         {
                             // System version 2.1b or higher.
-                            SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(myConfig.TeleDBPrefix) + "_portals` ADD `Type` varchar(12) NOT NULL", 0);
+                            SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(textboxTablePrefix.Text) + "_portals` ADD `Type` varchar(12) NOT NULL", 0);
                         }
                         myrdr4.Close();
                         mycnn4.Close();
@@ -403,8 +403,8 @@ namespace Rendalio_Teleport_Plugin
 
                     if (myConfig.TeleDBPrefix != "" && myConfig.TeleDBPrefix != null)
                     {
-                        SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(myConfig.TeleDBPrefix) + "_portals` MODIFY PortalIP VARCHAR(64) NOT NULL;", 0);
-                        SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(myConfig.TeleDBPrefix) + "_portals` MODIFY PortalBase VARCHAR(6) NOT NULL;", 0);
+                        SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(textboxTablePrefix.Text) + "_portals` MODIFY PortalIP VARCHAR(64) NOT NULL;", 0);
+                        SQLConnect.SQLExecDirect("ALTER TABLE `" + QuoteName(textboxTablePrefix.Text) + "_portals` MODIFY PortalBase VARCHAR(6) NOT NULL;", 0);
                     }
                 }
                 catch (MySql.Data.MySqlClient.MySqlException ex)
