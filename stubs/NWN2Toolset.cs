@@ -70,8 +70,15 @@ namespace NWN2Toolset.NWN2.Data
         public override string ToString() { return Name; }
     }
 
+    /// <summary>The scripts of a module or campaign, each name once.</summary>
     public class NWN2GameScriptDictionary : OEIGenericCollectionWithEvents<NWN2GameScript>
     {
+        protected override void InsertItem(int index, NWN2GameScript item)
+        {
+            if (Contains(item))
+                throw new ArgumentException("The script " + item.Name + " is already in the list.");
+            base.InsertItem(index, item);
+        }
     }
 
     public class NWN2GameArea

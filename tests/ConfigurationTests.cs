@@ -18,8 +18,16 @@ namespace Tests
             return v == null ? null : v.VariableType == NWN2ScriptVariableType.Int ? v.ValueInt.ToString() : v.ValueString;
         }
 
+        /// <summary>The sample module as it is before the teleport system is configured.</summary>
+        private static NWN2ToolsetMainForm OpenWithoutSettings()
+        {
+            NWN2ToolsetMainForm main = Ui.OpenSampleModule();
+            File.Delete(Path.Combine(main.Module.Repository.DirectoryName, "leg_tele.ini"));
+            return main;
+        }
+
         /// <summary>Opens Configuration from the plug-in's menu, fills it and presses Finish; gives the messages shown.</summary>
-        private static List<string> Configure(MenuButtonItem menu, string prefix, string entryWP, string resetMins, bool camps, bool serverToServer, bool vault, string serverID)
+        internal static List<string> Configure(MenuButtonItem menu, string prefix, string entryWP, string resetMins, bool camps, bool serverToServer, bool vault, string serverID)
         {
             menu.Items[0].PerformActivate();
             Form form = FormExtensions.OpenPluginForm();
@@ -42,7 +50,7 @@ namespace Tests
             string prefix = Db.NewPrefix();
             Ui.Run(() =>
             {
-                NWN2ToolsetMainForm main = Ui.OpenSampleModule();
+                NWN2ToolsetMainForm main = OpenWithoutSettings();
                 MenuButtonItem menu = Ui.LoadPlugin().PluginMenuItem;
                 string folder = main.Module.Repository.DirectoryName;
 
@@ -82,7 +90,7 @@ namespace Tests
             string oldPrefix = Db.NewPrefix(), newPrefix = Db.NewPrefix();
             Ui.Run(() =>
             {
-                Ui.OpenSampleModule();
+                OpenWithoutSettings();
                 MenuButtonItem menu = Ui.LoadPlugin().PluginMenuItem;
                 Assert.Empty(Configure(menu, oldPrefix, "", "10", false, true, false, ""));
                 Db.Exec("INSERT INTO `" + oldPrefix + "_portals` (PortalID, PortalIP, PortalBase, Item, Feat, Password, Type) VALUES ('p1', '', '', '', '', '', 'Server')");
@@ -103,7 +111,7 @@ namespace Tests
             Db.Exec("CREATE TABLE `" + prefix + "_instances` (PortalID varchar(32) NOT NULL, InstanceNumber int NOT NULL, Active int NOT NULL, Restarting int NOT NULL)");
             Ui.Run(() =>
             {
-                NWN2ToolsetMainForm main = Ui.OpenSampleModule();
+                NWN2ToolsetMainForm main = OpenWithoutSettings();
                 File.WriteAllLines(Path.Combine(main.Module.Repository.DirectoryName, "leg_tele.ini"),
                     new[] { "VERSION=1.5", "DBTELETPREFIX=" + prefix, "ENTRYWP=", "SAVECAMPS=FALSE", "SERVERTOSERVER=TRUE", "BINDRESET=10" });
                 Assert.Empty(Configure(Ui.LoadPlugin().PluginMenuItem, prefix, "", "10", false, true, false, ""));
@@ -119,7 +127,7 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                NWN2ToolsetMainForm main = Ui.OpenSampleModule();
+                NWN2ToolsetMainForm main = OpenWithoutSettings();
                 string folder = main.Module.Repository.DirectoryName;
                 string master = Path.Combine(folder, "leg_master.ini");
                 File.WriteAllText(master, File.ReadAllText(master).Replace("PORT=3307", "PORT=1"));
@@ -138,7 +146,7 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                NWN2ToolsetMainForm main = Ui.OpenSampleModule();
+                NWN2ToolsetMainForm main = OpenWithoutSettings();
                 string folder = main.Module.Repository.DirectoryName;
                 string master = Path.Combine(folder, "leg_master.ini");
                 File.WriteAllText(master, File.ReadAllText(master).Replace("CAMPAIGNLEVEL=FALSE", "CAMPAIGNLEVEL=TRUE"));

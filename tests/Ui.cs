@@ -33,7 +33,7 @@ namespace Tests
             thread.Start();
             thread.Join();
             if (failure != null)
-                throw new Exception(failure.Message, failure);
+                throw new Exception(failure.ToString(), failure);
         }
 
         /// <summary>Copies the sample module to a new folder and opens it in the toolset stand-in.</summary>

@@ -16,4 +16,9 @@ GRANT ALL ON leg_sample.* TO 'leg'@'127.0.0.1';
 GRANT ALL ON leg_sample.* TO 'leg'@'localhost';
 SQL
 fi
+# Sample data of the quest system, which the Teleport form lists for quest requirements.
+mariadb --protocol=tcp -h127.0.0.1 -P$PORT -uleg -plegpass leg_sample <<'SQL' || exit 1
+CREATE TABLE IF NOT EXISTS leg_quest_mainquests (QuestID varchar(10) NOT NULL PRIMARY KEY, Title varchar(64) NOT NULL);
+INSERT IGNORE INTO leg_quest_mainquests VALUES ('Q1', 'The Lost Key'), ('Q2', 'Bandit Camp'), ('Q3', 'Sunken Temple');
+SQL
 mariadb-admin --protocol=tcp -h127.0.0.1 -P$PORT -uleg -plegpass ping

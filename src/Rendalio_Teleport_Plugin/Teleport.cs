@@ -245,9 +245,12 @@ namespace Rendalio_Teleport_Plugin
 
             syvevia.ComboBoxes.PopulateSoundComboBox(comboBoxSoundEffect);
 
-            // These handlers are called directly, not through a click, so sFeatList, sRaceList and
-            // sSubRaceList are filled before Finish looks names up in them. That holds even if the
-            // user never picks those requirement types. Each call replaces the combo contents.
+            // These handlers are called directly, not through a click, so sSkillList, the quest
+            // lists, sFeatList, sRaceList and sSubRaceList are filled before Finish looks names up
+            // in them. That holds even if the user never picks those requirement types. Each call
+            // replaces the combo contents.
+            radioButtonSkill_CheckedChanged(null, e);
+            radioButtonQuestStarted_CheckedChanged(null, e);
             radioButtonFeat_CheckedChanged(null, e);
             radioButtonRace_CheckedChanged(null, e);
             radioButtonSubRace_CheckedChanged(null, e);
@@ -353,7 +356,7 @@ namespace Rendalio_Teleport_Plugin
                                                 string sReq = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_RequirementType_" + sCountDest, "String", sType);
 
                                                 string sItem = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Item_" + sCountDest, "String", sType);
-                                                string sFeat = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Feat_" + sCountDest, "String", sType);
+                                                string sFeat = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Feat_" + sCountDest, "Integer", sType);
                                                 string sMinLevel = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_MinLevel_" + sCountDest, "Integer", sType);
                                                 string sMaxLevel = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_MaxLevel_" + sCountDest, "Integer", sType);
                                                 string sQSReq = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_QuestStarted_" + sCountDest, "String", sType);
@@ -589,7 +592,7 @@ namespace Rendalio_Teleport_Plugin
                                         string sReq = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_RequirementType_" + sCountDest, "String");
 
                                         string sItem = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Item_" + sCountDest, "String");
-                                        string sFeat = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Feat_" + sCountDest, "String");
+                                        string sFeat = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Feat_" + sCountDest, "Integer");
                                         string sMinLevel = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_MinLevel_" + sCountDest, "Integer");
                                         string sMaxLevel = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_MaxLevel_" + sCountDest, "Integer");
                                         string sQSReq = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_QuestStarted_" + sCountDest, "String");
@@ -793,7 +796,7 @@ namespace Rendalio_Teleport_Plugin
                                     string sReq = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_RequirementType_" + sCountDest, "String", sType);
 
                                     string sItem = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Item_" + sCountDest, "String", sType);
-                                    string sFeat = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Feat_" + sCountDest, "String", sType);
+                                    string sFeat = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Feat_" + sCountDest, "Integer", sType);
                                     string sMinLevel = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_MinLevel_" + sCountDest, "Integer", sType);
                                     string sMaxLevel = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_MaxLevel_" + sCountDest, "Integer", sType);
                                     string sQSReq = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_QuestStarted_" + sCountDest, "String", sType);

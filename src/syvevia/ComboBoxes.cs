@@ -547,6 +547,7 @@ namespace syvevia
                     case "visualeffects":
                     case "sj_sef_browser":
                     case "racialtypes":
+                    case "racialsubtypes":
                     case "classes":
                     case "skills":
                         sCell = sCell.Replace("_", " ");
