@@ -672,7 +672,7 @@ namespace Rendalio_Teleport_Plugin
                                         if (sTPEffect != "" && sTPEffect != "-1")
                                         {
                                             string tEffect = "";
-                                            if (Convert.ToInt32(sTPEffect) <= 1048)
+                                            if (Convert.ToInt32(sTPEffect) <= (iStwe - 1))
                                             {
                                                 tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
                                             }
@@ -685,7 +685,7 @@ namespace Rendalio_Teleport_Plugin
                                         if (sSpecialDelayEffect != "" && sSpecialDelayEffect != "-1")
                                         {
                                             string tEffect = "";
-                                            if (Convert.ToInt32(sSpecialDelayEffect) <= 1048)
+                                            if (Convert.ToInt32(sSpecialDelayEffect) <= (iStwe - 1))
                                             {
                                                 tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
                                             }
@@ -874,7 +874,7 @@ namespace Rendalio_Teleport_Plugin
                                     if (sTPEffect != "" && sTPEffect != "-1")
                                     {
                                         string tEffect = "";
-                                        if (Convert.ToInt32(sTPEffect) <= 1048)
+                                        if (Convert.ToInt32(sTPEffect) <= (iStwe - 1))
                                         {
                                             tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
                                         }
@@ -887,7 +887,7 @@ namespace Rendalio_Teleport_Plugin
                                     if (sSpecialDelayEffect != "" && sSpecialDelayEffect != "-1")
                                     {
                                         string tEffect = "";
-                                        if (Convert.ToInt32(sSpecialDelayEffect) <= 1048)
+                                        if (Convert.ToInt32(sSpecialDelayEffect) <= (iStwe - 1))
                                         {
                                             tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
                                         }
