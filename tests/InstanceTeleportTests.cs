@@ -24,6 +24,7 @@ namespace Tests
                 NWN2ToolsetMainForm main;
                 MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 NWN2PlaceableInstance stone = PlaceableOf(main);
+                stone.OnUsed = null;
                 TeleportForm.Select(stone);
                 Form form = TeleportForm.Open(menu, TeleportForm.Placeable);
                 form.Get<MaskedTextBox>("textBoxCooldown").Text = "30";

@@ -14,6 +14,7 @@ using NWN2Toolset.NWN2.Data.Instances;
 using NWN2Toolset.NWN2.Views;
 using NWN2Toolset.Plugins;
 using OEIShared.IO;
+using OEIShared.Utils;
 using TD.SandBar;
 
 namespace ToolsetHost
@@ -30,16 +31,18 @@ namespace ToolsetHost
             string folder = Path.GetFullPath(moduleFolder);
             NWN2GameModule module = new NWN2GameModule(Path.GetFileName(folder.TrimEnd(Path.DirectorySeparatorChar)), folder);
             NWN2GameArea area = new NWN2GameArea { Name = "Area 1" };
-            area.Instances.Add(new NWN2PlaceableInstance { Tag = "portal_stone" });
+            // Event scripts the sample module holds for its instances, if any.
+            ushort nss = BWResourceTypes.GetResourceType("nss");
+            area.Instances.Add(new NWN2PlaceableInstance { Tag = "portal_stone", OnUsed = module.Repository.FindResource(new OEIResRef("stone_used"), nss) });
             area.Instances.Add(new NWN2WaypointInstance { Tag = "wp_arrival" });
-            area.Instances.Add(new NWN2DoorInstance { Tag = "door_gate" });
-            area.Instances.Add(new NWN2TriggerInstance { Tag = "trigger_circle" });
+            area.Instances.Add(new NWN2DoorInstance { Tag = "door_gate", OnClick = module.Repository.FindResource(new OEIResRef("gate_click"), nss) });
+            area.Instances.Add(new NWN2TriggerInstance { Tag = "trigger_circle", OnEnter = module.Repository.FindResource(new OEIResRef("circle_enter"), nss) });
             module.Areas.Add(area);
             foreach (string[] item in new[] { new[] { "key_red", "Red Key" }, new[] { "key_blue", "Blue Key" }, new[] { "scroll_recall", "Scroll of Recall" } })
             {
                 NWN2ItemBlueprint blueprint = new NWN2ItemBlueprint { Tag = item[0] };
                 blueprint.ResourceName.Value = item[0];
-                blueprint.LocalizedName.SetString(item[1], OEIShared.Utils.BWLanguages.CurrentLanguage, OEIShared.Utils.BWLanguages.Gender.Male);
+                blueprint.LocalizedName.SetString(item[1], BWLanguages.CurrentLanguage, BWLanguages.Gender.Male);
                 module.Items.Add(blueprint);
             }
             main.Module = module;
@@ -64,6 +67,25 @@ namespace ToolsetHost
             return plugins;
         }
 
+        /// <summary>The property panel's text: the object's variables and event scripts.</summary>
+        public static string Describe(object selected)
+        {
+            if (selected == null)
+                return "";
+            List<string> lines = new List<string> { selected.ToString() };
+            foreach (PropertyInfo property in selected.GetType().GetProperties().Where(p => p.Name != "Variables" && p.Name != "LocalizedName"))
+            {
+                object value = property.GetValue(selected);
+                if (value is System.Collections.ICollection)
+                    value = ((System.Collections.ICollection)value).Count + " entries";
+                lines.Add(property.Name + ": " + value);
+            }
+            NWN2ScriptVarTable variables = (NWN2ScriptVarTable)selected.GetType().GetProperty("Variables").GetValue(selected);
+            foreach (NWN2ScriptVariable v in variables)
+                lines.Add(v.Name + " = " + (v.VariableType == NWN2ScriptVariableType.Int ? v.ValueInt.ToString() : v.ValueString));
+            return string.Join(Environment.NewLine, lines);
+        }
+
         public static ToolStripMenuItem MenuOf(MenuButtonItem item)
         {
             ToolStripMenuItem menu = new ToolStripMenuItem(item.Text);
@@ -85,7 +107,7 @@ namespace ToolsetHost
             NWN2ToolsetMainForm main = OpenModule(args[0]);
             NWN2GameArea area = main.Module.Areas[0];
             main.Text = "Toolset - " + main.Module.Name;
-            main.Size = new System.Drawing.Size(640, 420);
+            main.Size = new System.Drawing.Size(700, 720);
 
             MenuStrip menuBar = new MenuStrip();
             ToolStripMenuItem areaMenu = new ToolStripMenuItem("Area");
@@ -106,7 +128,13 @@ namespace ToolsetHost
             ListBox blueprints = new ListBox { Dock = DockStyle.Fill };
             blueprints.Items.AddRange(main.Module.Items.Cast<object>().ToArray());
             blueprints.SelectedIndexChanged += delegate { main.BlueprintView.Selection = blueprints.SelectedItems.Cast<INWN2Blueprint>().ToArray(); };
+            TextBox properties = new TextBox { Dock = DockStyle.Bottom, Height = 300, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
+            object shown = area;
+            instances.SelectedIndexChanged += delegate { shown = instances.SelectedItem; properties.Text = Describe(shown); };
+            blueprints.SelectedIndexChanged += delegate { shown = blueprints.SelectedItem; properties.Text = Describe(shown); };
+            main.Activated += delegate { properties.Text = Describe(shown); };
             main.Controls.Add(blueprints);
+            main.Controls.Add(properties);
             main.Controls.Add(instances);
             main.Controls.Add(menuBar);
             main.MainMenuStrip = menuBar;

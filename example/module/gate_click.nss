@@ -1,0 +1,5 @@
+// Sample OnClick script of the gate.
+void main()
+{
+    SpeakString("The gate creaks.");
+}

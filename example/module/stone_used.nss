@@ -1,0 +1,5 @@
+// Sample OnUsed script of the portal stone.
+void main()
+{
+    SpeakString("The stone hums.");
+}
