@@ -27,6 +27,16 @@ namespace NWN2Toolset.NWN2.Data
         public int ValueInt { get { return valueInt; } set { valueInt = value; VariableType = NWN2ScriptVariableType.Int; } }
         public float ValueFloat { get { return valueFloat; } set { valueFloat = value; VariableType = NWN2ScriptVariableType.Float; } }
         public string ValueString { get { return valueString; } set { valueString = value; VariableType = NWN2ScriptVariableType.String; } }
+
+        /// <summary>Two variables are equal when name, type and value are.</summary>
+        public override bool Equals(object obj)
+        {
+            NWN2ScriptVariable other = obj as NWN2ScriptVariable;
+            return other != null && other.Name == Name && other.VariableType == VariableType && other.ValueInt == ValueInt &&
+                other.ValueFloat == ValueFloat && other.ValueString == ValueString;
+        }
+
+        public override int GetHashCode() { return (Name ?? "").GetHashCode(); }
     }
 
     /// <summary>The script variables of one object.</summary>
@@ -98,7 +108,7 @@ namespace NWN2Toolset.NWN2.Data
         {
             Name = name;
             Repository = new DirectoryResourceRepository(directory);
-            TempDirectory = Path.Combine(Path.GetTempPath(), "nwn2module_" + name);
+            TempDirectory = Path.Combine(Path.GetTempPath(), "nwn2module_" + name + "_" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(TempDirectory);
         }
 
@@ -155,6 +165,8 @@ namespace NWN2Toolset.NWN2.Data.Templates
 
     public enum DoorTransitionType { None, Destination }
 
+    public enum CreatureBumpState { NoBump, Small, Large }
+
     public class NWN2ItemTemplateData
     {
         public enum ItemPropActivePref { IsSpecial, IsNotSpecial }
@@ -166,7 +178,13 @@ namespace NWN2Toolset.NWN2.Data.Blueprints
     using NWN2Toolset.NWN2.Data;
     using NWN2Toolset.NWN2.Data.Campaign;
 
-    public interface INWN2Blueprint
+    public enum NWN2BlueprintLocationType { Global, Module, Campaign }
+
+    public interface INWN2Template
+    {
+    }
+
+    public interface INWN2Blueprint : INWN2Template
     {
         NWN2ObjectType ObjectType { get; }
         OEIResRef ResourceName { get; set; }
@@ -179,11 +197,44 @@ namespace NWN2Toolset.NWN2.Data.Blueprints
     {
         public abstract NWN2ObjectType ObjectType { get; }
         public OEIResRef ResourceName { get; set; } = new OEIResRef();
+        public OEIResRef TemplateResRef { get; set; } = new OEIResRef();
+        public NWN2BlueprintLocationType BlueprintLocation { get; set; }
         public string Tag { get; set; } = "";
-        public OEIExoLocString LocalizedName { get; } = new OEIExoLocString();
+        public OEIExoLocString LocalizedName { get; set; } = new OEIExoLocString();
         public string Classification { get; set; } = "";
-        public NWN2ScriptVarTable Variables { get; } = new NWN2ScriptVarTable();
-        public override string ToString() { return ResourceName.Value; }
+        public NWN2ScriptVarTable Variables { get; private set; } = new NWN2ScriptVarTable();
+        /// <summary>The file the blueprint is saved to.</summary>
+        public DirectoryResourceEntry Resource { get; set; }
+
+        /// <summary>The resref, or the template resref while the blueprint has none yet.</summary>
+        public override string ToString() { return ResourceName.Value != "" ? ResourceName.Value : TemplateResRef.Value; }
+
+        /// <summary>Takes every property and variable of a blueprint of the same kind.</summary>
+        public void CopyFromTemplate(INWN2Template template)
+        {
+            foreach (System.Reflection.PropertyInfo property in GetType().GetProperties().Where(p => p.CanWrite && p.Name != "Resource"))
+                property.SetValue(this, property.GetValue(template));
+            Variables = new NWN2ScriptVarTable();
+            foreach (NWN2ScriptVariable v in ((NWN2Blueprint)template).Variables)
+                Variables.Add(new NWN2ScriptVariable { Name = v.Name, ValueInt = v.ValueInt, ValueFloat = v.ValueFloat, ValueString = v.ValueString });
+        }
+
+        /// <summary>Writes the blueprint to its resource file: one "name: value" line a property, then its variables.</summary>
+        public void OEISerialize()
+        {
+            List<string> lines = GetType().GetProperties().Where(p => p.Name != "Variables" && p.Name != "Resource")
+                .Select(p => p.Name + ": " + Text(p.GetValue(this))).ToList();
+            lines.AddRange(Variables.Select(v => "var " + v.Name + " = " + (v.VariableType == NWN2ScriptVariableType.Int ? v.ValueInt.ToString() : v.ValueString)));
+            File.WriteAllLines(Path.Combine(Resource.Repository.DirectoryName, Resource.FileName), lines);
+        }
+
+        private static string Text(object value)
+        {
+            TwoDAReference row = value as TwoDAReference;
+            if (value is System.Collections.ICollection)
+                return ((System.Collections.ICollection)value).Count + " entries";
+            return row != null ? row.TwoDAName + " row " + row.Row : Convert.ToString(value);
+        }
     }
 
     public class NWN2ItemPropertyInfo
@@ -196,25 +247,82 @@ namespace NWN2Toolset.NWN2.Data.Blueprints
     public class NWN2ItemBlueprint : NWN2Blueprint
     {
         public override NWN2ObjectType ObjectType { get { return NWN2ObjectType.Item; } }
-        public List<NWN2ItemPropertyInfo> Properties { get; } = new List<NWN2ItemPropertyInfo>();
+        public List<NWN2ItemPropertyInfo> Properties { get; private set; } = new List<NWN2ItemPropertyInfo>();
         public NWN2ItemTemplateData.ItemPropActivePref ItemPropActivePreference { get; set; }
         public int Charges { get; set; }
+        public TwoDAReference BaseItem { get; set; }
+        public TwoDAReference Icon { get; set; }
+        public OEIExoLocString LocalizedDescription { get; set; } = new OEIExoLocString();
+        public bool Plot { get; set; }
+        public bool Droppable { get; set; } = true;
     }
 
     public class NWN2PlaceableBlueprint : NWN2Blueprint
     {
         public override NWN2ObjectType ObjectType { get { return NWN2ObjectType.Placeable; } }
+        public TwoDAReference Appearance { get; set; }
+        public OEITintSet Tint { get; set; }
+        public IResourceEntry OnUsed { get; set; }
+        public IResourceEntry Conversation { get; set; }
+        public bool Plot { get; set; }
+        public bool Static { get; set; } = true;
+        public bool Usable { get; set; }
+        public bool HasInventory { get; set; }
+        public bool Interruptable { get; set; }
+        public bool IsWalkable { get; set; }
+        public bool TrapActive { get; set; }
+        public bool TrapDetectable { get; set; }
+        public bool TrapDisarmable { get; set; }
+        public bool TrapOneShot { get; set; }
+        public bool TrapRecoverable { get; set; }
+        public uint Faction { get; set; }
+        public short InventorySize { get; set; }
+        public short HitPoints { get; set; }
+        public short CurrentHP { get; set; }
+        public byte OpenLockDC { get; set; }
+        public byte DisarmDC { get; set; }
+        public byte Hardness { get; set; }
+        public byte FortitudeSave { get; set; }
     }
 
     public class NWN2TriggerBlueprint : NWN2Blueprint
     {
         public override NWN2ObjectType ObjectType { get { return NWN2ObjectType.Trigger; } }
+        public IResourceEntry OnEnter { get; set; }
+    }
+
+    public class NWN2ClassInfo
+    {
+        public TwoDAReference Class { get; set; }
+        public int Level { get; set; }
+    }
+
+    /// <summary>The classes of a creature; Remove takes a position.</summary>
+    public class NWN2ClassInfoCollection : System.Collections.ObjectModel.Collection<NWN2ClassInfo>
+    {
+        public void Remove(int index) { RemoveAt(index); }
     }
 
     public class NWN2CreatureBlueprint : NWN2Blueprint
     {
         public override NWN2ObjectType ObjectType { get { return NWN2ObjectType.Creature; } }
+
+        /// <summary>A new creature has one class, the first of the classes table, at level 1.</summary>
+        public NWN2CreatureBlueprint()
+        {
+            Classes.Add(new NWN2ClassInfo { Class = new TwoDAReference("classes", "label", true, 0), Level = 1 });
+        }
+
+        public OEIExoLocString FirstName { get; set; } = new OEIExoLocString();
+        public OEIExoLocString LastName { get; set; } = new OEIExoLocString();
+        public NWN2ClassInfoCollection Classes { get; private set; } = new NWN2ClassInfoCollection();
+        public CreatureBumpState BumpState { get; set; }
+        public OEITintSet Tint { get; set; }
+        public TwoDAReference AppearanceType { get; set; }
+        public TwoDAReference SoundSetFile { get; set; }
         public TwoDAReference WalkRate { get; set; }
+        public IResourceEntry Conversation { get; set; }
+        public bool Plot { get; set; }
         public IResourceEntry OnBlocked { get; set; }
         public IResourceEntry OnConversation { get; set; }
         public IResourceEntry OnDamaged { get; set; }
@@ -228,6 +336,11 @@ namespace NWN2Toolset.NWN2.Data.Blueprints
         public IResourceEntry OnSpawnIn { get; set; }
         public IResourceEntry OnSpellCastAt { get; set; }
         public IResourceEntry OnUserDefined { get; set; }
+    }
+
+    public class NWN2StaticCameraBlueprint : NWN2Blueprint
+    {
+        public override NWN2ObjectType ObjectType { get { return NWN2ObjectType.StaticCamera; } }
     }
 
     public class NWN2BlueprintCollection : OEIGenericCollectionWithEvents<INWN2Blueprint>

@@ -11,3 +11,9 @@ namespace OEIShared.IO.Erf { internal static class NamespaceMarker { } }
 namespace OEIShared.IO.GFF { internal static class NamespaceMarker { } }
 namespace OEIShared.IO.Resources { internal static class NamespaceMarker { } }
 namespace OEIShared.RyzomCore { internal static class NamespaceMarker { } }
+namespace NWN2Toolset.NWN2.Data.Waypoints { internal static class NamespaceMarker { } }
+namespace NWN2Toolset.NWN2.Data.TypedDataObjects { internal static class NamespaceMarker { } }
+namespace NWN2Toolset.NWN2.TypeConverters { internal static class NamespaceMarker { } }
+namespace OEIShared.Security { internal static class NamespaceMarker { } }
+namespace OEIShared.Ini { internal static class NamespaceMarker { } }
+namespace NWN2Toolset.NWN2.Helpers { internal static class NamespaceMarker { } }

@@ -21,7 +21,7 @@ namespace OEIShared.Utils
     /// <summary>Maps file extensions to resource type numbers.</summary>
     public static class BWResourceTypes
     {
-        private static readonly string[] Extensions = { "", "wav", "2da", "nss", "ncs", "uti", "utp", "utc", "utt", "utd", "utw", "are", "git", "ifo", "dlg", "jrl" };
+        private static readonly string[] Extensions = { "", "wav", "2da", "nss", "ncs", "uti", "utp", "utc", "utt", "utd", "utw", "are", "git", "ifo", "dlg", "jrl", "usc" };
 
         public static ushort GetResourceType(string extension)
         {
@@ -45,10 +45,21 @@ namespace OEIShared.Utils
     {
     }
 
+    /// <summary>The three tint colours of a model.</summary>
+    public class OEITintSet
+    {
+        public OEITintSet(System.Drawing.Color color1, System.Drawing.Color color2, System.Drawing.Color color3)
+        {
+            Colors = new[] { color1, color2, color3 };
+        }
+
+        public System.Drawing.Color[] Colors { get; private set; }
+    }
+
     public static class BWLanguages
     {
         public enum Language { English }
-        public enum Gender { Male, Female }
+        public enum Gender { Male, Female, Masculine = Male, Feminine = Female }
         public static Language CurrentLanguage { get { return Language.English; } }
     }
 
@@ -120,9 +131,22 @@ namespace OEIShared.IO
         public override int GetHashCode() { return ResRef.Value.ToLowerInvariant().GetHashCode() ^ ResourceType; }
     }
 
-    /// <summary>Resources as files in one folder, named resref.extension.</summary>
-    public class DirectoryResourceRepository : IResourceRepository
+    /// <summary>A resource given as a file name in a folder repository, as a blueprint's file.</summary>
+    public class DirectoryResourceEntry : ResourceEntry
     {
+        public DirectoryResourceEntry(string fileName, DirectoryResourceRepository repository)
+            : base(repository, new OEIResRef(Path.GetFileNameWithoutExtension(fileName)), BWResourceTypes.GetResourceType(Path.GetExtension(fileName).TrimStart('.')))
+        {
+        }
+
+        public new DirectoryResourceRepository Repository { get { return (DirectoryResourceRepository)base.Repository; } }
+    }
+
+    /// <summary>Resources as files in one folder, named resref.extension.</summary>
+    public class DirectoryResourceRepository : IResourceRepository, IDisposable
+    {
+        public void Dispose() { }
+
         public DirectoryResourceRepository(string directory)
         {
             DirectoryName = directory;
