@@ -5,6 +5,7 @@ set -e
 cd "$(dirname "$0")/.."
 bash tests/db.sh
 dotnet build tests/Tests.csproj -v q -nologo -clp:ErrorsOnly
+dotnet build example/LibraryExample -v q -nologo -clp:ErrorsOnly
 RUN=()
 [ -n "$DISPLAY" ] || RUN=(xvfb-run -a -s "-screen 0 1280x1024x24")
 set +e
