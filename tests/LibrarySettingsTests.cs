@@ -69,9 +69,9 @@ namespace Tests
                 LootConfig loot = new LootConfig();
                 Assert.Equal(new[] { "leg_loot2", "leg_loot2", "TRUE" }, new[] { loot.Version, loot.LootDBPrefix, loot.ItemLevels });
                 string master = Path.Combine(main.Module.Repository.DirectoryName, "leg_master.ini");
-                File.WriteAllLines(master, File.ReadAllLines(master).Skip(1).Take(16));
+                File.WriteAllLines(master, File.ReadAllLines(master).Skip(1).Take(16).Select(l => l.Replace("127.0.0.1", "dbhost")));
                 MasterConfig noVersion = new MasterConfig();
-                Assert.Equal(new[] { "127.0.0.1", "127.0.0.1", "TRUE", null }, new[] { noVersion.Version, noVersion.Server, noVersion.TeleportActive, noVersion.CampaignLevel });
+                Assert.Equal(new[] { "dbhost", "dbhost", "TRUE", null }, new[] { noVersion.Version, noVersion.Server, noVersion.TeleportActive, noVersion.CampaignLevel });
 
                 File.Delete(Path.Combine(main.Module.Repository.DirectoryName, "leg_quest.ini"));
                 Assert.Null(new QuestConfig().QuestDBPrefix);
