@@ -82,10 +82,9 @@ namespace NWN2Toolset
             return viewers.Find(v => v.ViewedResource == resource);
         }
 
-        public void CloseViewer(INWN2Viewer viewer, bool save)
+        /// <summary>Closes the viewer; saving is the caller's SaveContents.</summary>
+        public void CloseViewer(INWN2Viewer viewer, bool force)
         {
-            if (save)
-                viewer.SaveContents(true, OEIMessageBoxResult.Yes);
             viewers.Remove(viewer);
             if (activeViewer == viewer)
                 activeViewer = viewers.Count > 0 ? viewers[viewers.Count - 1] : null;
