@@ -15,11 +15,8 @@ namespace Tests
         [Fact]
         public void AreaGetsDestinationsAndPortalRows()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 NWN2GameArea area = main.Module.Areas[0];
                 Form form = TeleportForm.Open(menu, TeleportForm.Area);
                 form.Get<MaskedTextBox>("textBoxCooldown").Text = "5";
@@ -44,18 +41,14 @@ namespace Tests
                 Assert.Equal(new[] { "tower" }, Db.Column("SELECT PortalID FROM `" + prefix + "_portals`"));
                 Assert.Equal(new[] { "0", "1" }, Db.Column("SELECT InstanceNumber FROM `" + prefix + "_instances` ORDER BY InstanceNumber"));
             });
-            Db.DropTables(prefix);
         }
 
         // P8: destinations on an item blueprint, one Cast Spell property, charges at least 1.
         [Fact]
         public void ItemBlueprintGetsDestinationsAndOneCastSpellProperty()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 NWN2ItemBlueprint scroll = (NWN2ItemBlueprint)main.Module.Items[2];
                 main.BlueprintView.Selection = new INWN2Blueprint[] { scroll };
                 Form form = TeleportForm.Open(menu, TeleportForm.Item);
@@ -78,18 +71,14 @@ namespace Tests
                 Assert.Equal(NWN2Toolset.NWN2.Data.Templates.NWN2ItemTemplateData.ItemPropActivePref.IsSpecial, scroll.ItemPropActivePreference);
                 Assert.Equal(5, scroll.Charges);
             });
-            Db.DropTables(prefix);
         }
 
         // A stored effect number past the visualeffects rows reads back as an sj_sef_browser effect on areas and blueprints.
         [Fact]
         public void EffectNumbersSpanBothTablesOnAreasAndBlueprints()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 int visualEffects = TwoDAManager.Instance.Get("visualeffects").RowCount;
                 main.BlueprintView.Selection = new INWN2Blueprint[] { main.Module.Items[0] };
                 foreach (int entry in new[] { TeleportForm.Area, TeleportForm.Item })
@@ -105,7 +94,6 @@ namespace Tests
                     form.Close();
                 }
             });
-            Db.DropTables(prefix);
         }
     }
 }

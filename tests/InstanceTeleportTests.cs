@@ -18,11 +18,8 @@ namespace Tests
         [Fact]
         public void PlaceableGetsDestinationsScriptAndPortalRows()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 NWN2PlaceableInstance stone = PlaceableOf(main);
                 stone.OnUsed = null;
                 TeleportForm.Select(stone);
@@ -51,18 +48,14 @@ namespace Tests
                 Assert.Equal(new[] { "WP", "Min Level", "5", "wp_north", "", "", "", "", "0", "north", "10.1.2.3", "5121", "pw", "0" }, rows[1].Take(14));
                 form.Close();
             });
-            Db.DropTables(prefix);
         }
 
         // P4: a door's existing OnClick script is wrapped; link type Destination.
         [Fact]
         public void DoorWrapsItsClickScript()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 NWN2DoorInstance gate = (NWN2DoorInstance)main.Module.Areas[0].Instances[2];
                 gate.OnClick = TeleportForm.ExistingScript(main, "gate_click");
                 TeleportForm.Select(gate);
@@ -79,18 +72,14 @@ namespace Tests
                 Assert.Equal("Lawful Good", TeleportForm.Var(gate.Variables, "LEG_TELE_Alignment_1"));
                 Assert.Equal("wp_yard", TeleportForm.Var(gate.Variables, "LEG_TELE_WPName_2"));
             });
-            Db.DropTables(prefix);
         }
 
         // P5: a trigger's existing OnEnter script is wrapped with lg_oue_; instance rows numbered from 0.
         [Fact]
         public void TriggerWrapsItsEnterScriptAndRegistersInstances()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 NWN2TriggerInstance circle = (NWN2TriggerInstance)main.Module.Areas[0].Instances[3];
                 circle.OnEnter = TeleportForm.ExistingScript(main, "circle_enter");
                 TeleportForm.Select(circle);
@@ -105,18 +94,14 @@ namespace Tests
                 Assert.Equal(new[] { "0", "1", "2" }, Db.Column("SELECT InstanceNumber FROM `" + prefix + "_instances` WHERE PortalID = 'crypt' ORDER BY InstanceNumber"));
                 Assert.Equal(new[] { "6" }, Db.Column("SELECT MaxPlayers FROM `" + prefix + "_portals` WHERE PortalID = 'crypt'"));
             });
-            Db.DropTables(prefix);
         }
 
         // P6: a waypoint gets variables only.
         [Fact]
         public void WaypointGetsVariablesOnly()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 NWN2WaypointInstance wp = (NWN2WaypointInstance)main.Module.Areas[0].Instances[1];
                 TeleportForm.Select(wp);
                 Form form = TeleportForm.Open(menu, TeleportForm.Waypoint);
@@ -133,7 +118,6 @@ namespace Tests
                 Assert.Equal(new[] { "BindPoint", "WP" }, TeleportForm.Rows(form).Select(r => r[0]));
                 Assert.Empty(TeleportForm.Finish(form));
             });
-            Db.DropTables(prefix);
         }
     }
 }

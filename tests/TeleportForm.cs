@@ -39,13 +39,27 @@ namespace Tests
     {
         public const int Placeable = 1, Waypoint = 2, Door = 3, Trigger = 4, Area = 5, Item = 6;
 
-        /// <summary>Opens the sample module with the teleport tables under a new prefix, made by Configuration.</summary>
-        public static MenuButtonItem OpenConfigured(string prefix, out NWN2ToolsetMainForm main)
+        /// <summary>
+        /// Runs a test on the sample module with the plug-in loaded and the teleport tables made by
+        /// Configuration under a new prefix, which is dropped afterwards.
+        /// </summary>
+        public static void Run(Action<NWN2ToolsetMainForm, MenuButtonItem, string> test)
         {
-            main = Ui.OpenSampleModule();
-            MenuButtonItem menu = Ui.LoadPlugin().PluginMenuItem;
-            Assert.Empty(ConfigurationTests.Configure(menu, prefix, "", "10", false, true, false, "srv1"));
-            return menu;
+            string prefix = Db.NewPrefix();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    NWN2ToolsetMainForm main = Ui.OpenSampleModule();
+                    MenuButtonItem menu = Ui.LoadPlugin().PluginMenuItem;
+                    Assert.Empty(ConfigurationTests.Configure(menu, prefix, "", "10", false, true, false, "srv1"));
+                    test(main, menu, prefix);
+                });
+            }
+            finally
+            {
+                Db.DropTables(prefix);
+            }
         }
 
         public static NWN2AreaViewer Viewer { get { return (NWN2AreaViewer)NWN2ToolsetMainForm.App.GetActiveViewer(); } }

@@ -30,11 +30,8 @@ namespace Tests
         [Fact]
         public void EveryRequirementKindSurvivesTheRoundTrip()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 NWN2PlaceableInstance stone = (NWN2PlaceableInstance)main.Module.Areas[0].Instances[0];
                 TeleportForm.Select(stone);
                 Form form = TeleportForm.Open(menu, TeleportForm.Placeable);
@@ -55,18 +52,14 @@ namespace Tests
                 Assert.Empty(TeleportForm.Finish(form));
                 Assert.Equal(saved, TeleportForm.Vars(stone.Variables));
             });
-            Db.DropTables(prefix);
         }
 
         // Double-click puts a row back into the form; Remove drops the current row; an empty grid removes every variable.
         [Fact]
         public void RowsAreEditedRemovedAndClearedAway()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 NWN2WaypointInstance wp = (NWN2WaypointInstance)main.Module.Areas[0].Instances[1];
                 TeleportForm.Select(wp);
                 Form form = TeleportForm.Open(menu, TeleportForm.Waypoint);
@@ -98,18 +91,14 @@ namespace Tests
                 Assert.Empty(TeleportForm.Finish(form));
                 Assert.Empty(wp.Variables);
             });
-            Db.DropTables(prefix);
         }
 
         // Saving server and instance portals again replaces their rows instead of adding more.
         [Fact]
         public void SavingAgainReplacesPortalRows()
         {
-            string prefix = Db.NewPrefix();
-            Ui.Run(() =>
+            TeleportForm.Run((main, menu, prefix) =>
             {
-                NWN2ToolsetMainForm main;
-                MenuButtonItem menu = TeleportForm.OpenConfigured(prefix, out main);
                 TeleportForm.Select(main.Module.Areas[0].Instances[0]);
                 Form form = TeleportForm.Open(menu, TeleportForm.Placeable);
                 TeleportForm.Add(form, new Destination { Kind = "Server", ServerID = "s1", IP = "a", Port = "1", WPTag = "x" });
@@ -119,7 +108,6 @@ namespace Tests
                 Assert.Equal(new[] { "i1", "s1" }, Db.Column("SELECT PortalID FROM `" + prefix + "_portals` ORDER BY PortalID"));
                 Assert.Equal(new[] { "i1:0", "i1:1" }, Db.Column("SELECT CONCAT(PortalID, ':', InstanceNumber) FROM `" + prefix + "_instances` ORDER BY InstanceNumber"));
             });
-            Db.DropTables(prefix);
         }
 
         // The mistakes the code checks end in its own message and the form closes.
