@@ -14,8 +14,7 @@ namespace Tests
     {
         private static string Var(NWN2ToolsetMainForm main, string name)
         {
-            NWN2ScriptVariable v = main.Module.ModuleInfo.Variables.GetVariable(name);
-            return v == null ? null : v.VariableType == NWN2ScriptVariableType.Int ? v.ValueInt.ToString() : v.ValueString;
+            return TeleportForm.Var(main.Module.ModuleInfo.Variables, name);
         }
 
         /// <summary>The sample module as it is before the teleport system is configured.</summary>
