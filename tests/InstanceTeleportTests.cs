@@ -14,7 +14,7 @@ namespace Tests
     {
         private static NWN2PlaceableInstance PlaceableOf(NWN2ToolsetMainForm main) { return (NWN2PlaceableInstance)main.Module.Areas[0].Instances[0]; }
 
-        // P3: destinations on a placeable instance: variables, OnUsed, flags, portal rows; reopening shows them.
+        // P3: destinations on a placeable instance, the first picked from the Item list it opens with: variables, OnUsed, flags, portal rows; reopening shows them.
         [Fact]
         public void PlaceableGetsDestinationsScriptAndPortalRows()
         {
@@ -25,7 +25,9 @@ namespace Tests
                 TeleportForm.Select(stone);
                 Form form = TeleportForm.Open(menu, TeleportForm.Placeable);
                 form.Get<MaskedTextBox>("textBoxCooldown").Text = "30";
-                TeleportForm.Add(form, new Destination { WPTag = "wp_inn", Requirement = "Item", Value = "Red Key", Option1 = true, Effect = "VFX GLOW RED", Sound = "snd_chime", Delay = "3", Party = true });
+                ComboBox items = form.Get<ComboBox>("comboBoxMulti");
+                Assert.Equal(new[] { "Red Key", "Blue Key", "Scroll of Recall" }, items.Items.Cast<string>());
+                TeleportForm.Add(form, new Destination { WPTag = "wp_inn", Requirement = "Item", Value = (string)items.Items[0], Option1 = true, Effect = "VFX GLOW RED", Sound = "snd_chime", Delay = "3", Party = true });
                 TeleportForm.Add(form, new Destination { Kind = "Server", ServerID = "north", IP = "10.1.2.3", Port = "5121", Password = "pw", WPTag = "wp_north", Requirement = "MinLevel", Value = "5" });
                 Assert.Empty(TeleportForm.Finish(form));
 

@@ -263,7 +263,8 @@ namespace Rendalio_Teleport_Plugin
             // blueprint, so a display name's position gives its resref.
             // radioButtonItem_CheckedChanged refills only the combo, not these lists. StripQuotes
             // is applied here and when an item requirement is shown in the grid, so the two names
-            // compare equal.
+            // compare equal. The combo is cleared first, as the Item radio is the one checked.
+            comboBoxMulti.Items.Clear();
             foreach (NWN2ItemBlueprint item in NWN2GlobalBlueprintManager.GetBlueprintsOfType(NWN2ObjectType.Item, true, true, true))
             {
                 string sListItemName = syvevia.Utility.StripQuotes(item.LocalizedName.ToString());
