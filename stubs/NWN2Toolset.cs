@@ -200,7 +200,7 @@ namespace NWN2Toolset.NWN2.Data.Blueprints
         public OEIResRef TemplateResRef { get; set; } = new OEIResRef();
         public NWN2BlueprintLocationType BlueprintLocation { get; set; }
         public string Tag { get; set; } = "";
-        public OEIExoLocString LocalizedName { get; set; } = new OEIExoLocString();
+        public virtual OEIExoLocString LocalizedName { get; set; } = new OEIExoLocString();
         public string Classification { get; set; } = "";
         public NWN2ScriptVarTable Variables { get; private set; } = new NWN2ScriptVarTable();
         /// <summary>The file the blueprint is saved to.</summary>
@@ -209,14 +209,34 @@ namespace NWN2Toolset.NWN2.Data.Blueprints
         /// <summary>The resref, or the template resref while the blueprint has none yet.</summary>
         public override string ToString() { return ResourceName.Value != "" ? ResourceName.Value : TemplateResRef.Value; }
 
-        /// <summary>Takes every property and variable of a blueprint of the same kind.</summary>
+        /// <summary>Takes a copy of every property and variable of a blueprint of the same kind.</summary>
         public void CopyFromTemplate(INWN2Template template)
         {
             foreach (System.Reflection.PropertyInfo property in GetType().GetProperties().Where(p => p.CanWrite && p.Name != "Resource"))
-                property.SetValue(this, property.GetValue(template));
-            Variables = new NWN2ScriptVarTable();
-            foreach (NWN2ScriptVariable v in ((NWN2Blueprint)template).Variables)
-                Variables.Add(new NWN2ScriptVariable { Name = v.Name, ValueInt = v.ValueInt, ValueFloat = v.ValueFloat, ValueString = v.ValueString });
+                property.SetValue(this, Copy(property.GetValue(template)));
+            Variables = (NWN2ScriptVarTable)Copy(((NWN2Blueprint)template).Variables);
+        }
+
+        /// <summary>A copy that shares nothing changeable with the value; text, numbers and script entries are shared.</summary>
+        private static object Copy(object value)
+        {
+            if (value == null || value is string || value.GetType().IsValueType || value is IResourceEntry)
+                return value;
+            if (value is Array)
+                return ((Array)value).Clone();
+            System.Collections.IList list = value as System.Collections.IList;
+            if (list != null)
+            {
+                System.Collections.IList copiedList = (System.Collections.IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in list)
+                    copiedList.Add(Copy(item));
+                return copiedList;
+            }
+            const System.Reflection.BindingFlags fields = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            object copy = typeof(object).GetMethod("MemberwiseClone", fields).Invoke(value, null);
+            foreach (System.Reflection.FieldInfo field in value.GetType().GetFields(fields))
+                field.SetValue(copy, Copy(field.GetValue(value)));
+            return copy;
         }
 
         /// <summary>Writes the blueprint to its resource file: one "name: value" line a property, then its variables.</summary>
@@ -315,6 +335,18 @@ namespace NWN2Toolset.NWN2.Data.Blueprints
 
         public OEIExoLocString FirstName { get; set; } = new OEIExoLocString();
         public OEIExoLocString LastName { get; set; } = new OEIExoLocString();
+
+        /// <summary>A creature's name is its first and last name; setting it changes nothing.</summary>
+        public override OEIExoLocString LocalizedName
+        {
+            get
+            {
+                OEIExoLocString name = new OEIExoLocString();
+                name.SetString((FirstName + " " + LastName).Trim(), BWLanguages.CurrentLanguage, BWLanguages.Gender.Male);
+                return name;
+            }
+            set { }
+        }
         public NWN2ClassInfoCollection Classes { get; private set; } = new NWN2ClassInfoCollection();
         public CreatureBumpState BumpState { get; set; }
         public OEITintSet Tint { get; set; }

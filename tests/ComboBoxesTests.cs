@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using lib::syvevia;
 using NWN2Toolset;
 using NWN2Toolset.NWN2.Data.Blueprints;
-using OEIShared.Utils;
 using Xunit;
 
 namespace Tests
@@ -60,11 +59,9 @@ namespace Tests
             Ui.Run(() =>
             {
                 NWN2ToolsetMainForm main = Ui.OpenSampleModule();
-                NWN2CreatureBlueprint guard = new NWN2CreatureBlueprint { ResourceName = new OEIResRef("guard") };
-                guard.LocalizedName.SetString("\"Guard\"", BWLanguages.CurrentLanguage, BWLanguages.Gender.Male);
-                main.Module.Creatures.Add(guard);
+                CreateBlueprint.CreateCreature("\"Gate Guard\"", "guard", 6, "Guards", false, "", "Other");
                 DataView creatures = ComboBoxes.PopulateCreatureDataView(false, true, false);
-                Assert.Equal("guard|Guard", creatures[0]["ResRef"] + "|" + creatures[0]["Name"]);
+                Assert.Equal("guard|Gate Guard", creatures[0]["ResRef"] + "|" + creatures[0]["Name"]);
                 Assert.Equal(0, ComboBoxes.PopulatePlaceableDataView(true, true, true).Count);
                 DataView items = ComboBoxes.PopulateItemDataView(true, true, true, true, new List<GlobalPrints> { new GlobalPrints { ResRef = "nw_gold", Name = "Gold" } });
                 Assert.Equal(new[] { "Blue Key", "Gold", "Red Key", "Scroll of Recall" }, items.Cast<DataRowView>().Select(r => r["Name"].ToString()));

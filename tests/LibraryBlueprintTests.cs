@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using lib::syvevia;
 using NWN2Toolset;
+using NWN2Toolset.NWN2.Data;
 using NWN2Toolset.NWN2.Data.Blueprints;
 using NWN2Toolset.NWN2.Data.Campaign;
 using OEIShared.Utils;
@@ -72,7 +73,7 @@ namespace Tests
             });
         }
 
-        // L4: each creation call gives a blueprint with what the code sets, in the module's collection, with its file written.
+        // L4: each creation call gives a blueprint with what the code sets, in the module's collection, with its file written; a copy leaves its source as it was.
         [Fact]
         public void CreateCallsMakeSavedBlueprints()
         {
@@ -107,8 +108,12 @@ namespace Tests
                 Assert.Equal(20, guard.Classes.Single().Class.Row);
                 Assert.Contains(guard, main.Module.Creatures);
 
+                item.Variables.Add(new NWN2ScriptVariable { Name = "LEG_KEY_Uses", ValueInt = 5 });
                 NWN2ItemBlueprint mapCopy = CreateBlueprint.CreateItemCopy("old_map", "Maps", "Q8", "Quest");
-                Assert.Equal(new[] { "old_map", "old_map0", "Rendalio Quest|Maps|Q8" }, new[] { mapCopy.Tag, mapCopy.ResourceName.Value, mapCopy.Classification });
+                Assert.Equal(new[] { "old_map", "old_map0", "Rendalio Quest|Maps|Q8", "Old Map {Quest} {Quest}", "Old Map {Quest}" },
+                    new[] { mapCopy.Tag, mapCopy.ResourceName.Value, mapCopy.Classification, mapCopy.LocalizedName.ToString(), item.LocalizedName.ToString() });
+                NWN2ScriptVariable uses = mapCopy.Variables.GetVariable("LEG_KEY_Uses");
+                Assert.Equal(new object[] { NWN2ScriptVariableType.Int, 5 }, new object[] { uses.VariableType, uses.ValueInt });
                 NWN2PlaceableBlueprint chestCopy = CreateBlueprint.CreatePlaceableCopy("old_chest", "Chests", "", false, "Q8", "Quest");
                 Assert.Equal(new[] { "old_chest0", "old_chest0" }, new[] { chestCopy.Tag, chestCopy.ResourceName.Value });
                 NWN2CreatureBlueprint guardCopy = CreateBlueprint.CreateCreatureCopy("gate_guard", "Guards", false, "Q8", "Quest");
