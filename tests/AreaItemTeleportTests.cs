@@ -32,12 +32,16 @@ namespace Tests
                 form = TeleportForm.Open(menu, TeleportForm.Area);
                 Assert.Equal(new[] { "Campsite|Max Level|12|", "WP|||wp_tower" }, TeleportForm.Rows(form).Select(r => string.Join("|", r.Take(4))));
                 Assert.Equal("2", TeleportForm.Rows(form)[1][13]);
+                TeleportForm.DoubleClick(form, 1);
+                Assert.True(form.Get<RadioButton>("radioButtonInstanceTP").Checked);
+                form.Get<Button>("buttonAdd").PerformClick();
                 TeleportForm.DoubleClick(form, 0);
                 form.Get<RadioButton>("radioButtonWPTag").Checked = true;
                 form.Get<TextBox>("textBoxWPTag").Text = "wp_camp";
                 form.Get<Button>("buttonAdd").PerformClick();
                 Assert.Empty(TeleportForm.Finish(form));
                 Assert.Null(TeleportForm.Var(area.Variables, "LEG_TELE_NOSAVES"));
+                Assert.Equal("5", TeleportForm.Var(area.Variables, "LEG_TELE_Cooldown"));
                 Assert.Equal(new[] { "tower" }, Db.Column("SELECT PortalID FROM `" + prefix + "_portals`"));
                 Assert.Equal(new[] { "0", "1" }, Db.Column("SELECT InstanceNumber FROM `" + prefix + "_instances` ORDER BY InstanceNumber"));
             });
@@ -52,6 +56,7 @@ namespace Tests
                 NWN2ItemBlueprint scroll = (NWN2ItemBlueprint)main.Module.Items[2];
                 main.BlueprintView.Selection = new INWN2Blueprint[] { scroll };
                 Form form = TeleportForm.Open(menu, TeleportForm.Item);
+                form.Get<MaskedTextBox>("textBoxCooldown").Text = "30";
                 TeleportForm.Add(form, new Destination { WPTag = "wp_home", Requirement = "Skill", Value = "Lore", SkillDC = "15", Effect = "VFX SPARKLE GOLD" });
                 TeleportForm.Add(form, new Destination { DestType = "RezSite", Requirement = "QuestFinished", Value = "Bandit Camp" });
                 Assert.Empty(TeleportForm.Finish(form));
@@ -70,6 +75,7 @@ namespace Tests
                 Assert.Single(scroll.Properties);
                 Assert.Equal(NWN2Toolset.NWN2.Data.Templates.NWN2ItemTemplateData.ItemPropActivePref.IsSpecial, scroll.ItemPropActivePreference);
                 Assert.Equal(5, scroll.Charges);
+                Assert.Equal("30", TeleportForm.Var(scroll.Variables, "LEG_TELE_Cooldown"));
             });
         }
 

@@ -423,11 +423,6 @@ namespace Rendalio_Teleport_Plugin
                             "IMPORTANT: If you add a database later you will need to come back here and click FINISH to complete THIS " +
                             "configuration to setup the database.");
                     }
-                    else
-                    {
-                        System.Windows.Forms.MessageBox.Show("Error " + ex.Number + " has occurred: " + ex.Message,
-                                "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    }
                 }
             }
             // Database End

@@ -575,6 +575,7 @@ namespace Rendalio_Teleport_Plugin
                             else if (myType == 4)
                             {
                                 temp = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Destinations", "Integer");
+                                textBoxCooldown.Text = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Cooldown", "Integer");
                                 if (temp != "")
                                 {
                                     string sCountDest = "";
@@ -779,6 +780,7 @@ namespace Rendalio_Teleport_Plugin
                         if (blueprint1 != null)
                         {
                             temp = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Destinations", "Integer", sType);
+                            textBoxCooldown.Text = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Cooldown", "Integer", sType);
                             if (temp != "")
                             {
                                 string sCountDest = "";
@@ -951,7 +953,9 @@ namespace Rendalio_Teleport_Plugin
         private void buttonRemove_Click(object sender, EventArgs e)
         {
             // Removes the row holding the current cell; the rows after it move up and are
-            // renumbered at Finish.
+            // renumbered at Finish. With no current cell, as in an empty grid, nothing is removed.
+            if (dataGridViewItems.CurrentCell == null)
+                return;
             string sRemove = dataGridViewItems.Rows[dataGridViewItems.CurrentCell.RowIndex].Cells[0].Value.ToString();
             dataGridViewItems.Rows.RemoveAt(dataGridViewItems.CurrentCell.RowIndex);
         }
@@ -1187,7 +1191,8 @@ namespace Rendalio_Teleport_Plugin
                     // The server type radio is checked before IP, port, password, instances and ID
                     // are filled, because its handler blanks those fields.
                     radioButtonInstanceTP.Checked = true;
-                    textBoxMaxPlayers.Text = dataGridViewItems.Rows[variable].Cells[19].Value.ToString();
+                    // Rows loaded from an area or a blueprint hold no max players value.
+                    textBoxMaxPlayers.Text = Convert.ToString(dataGridViewItems.Rows[variable].Cells[19].Value);
                 }
                 else
                 {
