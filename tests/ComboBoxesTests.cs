@@ -77,7 +77,7 @@ namespace Tests
                 ComboBox dupes = new ComboBox();
                 dupes.Items.AddRange(new object[] { "a", "b", "a", "c", "b" });
                 ComboBoxes.RemoveDupesComboBox(dupes);
-                Assert.Equal(new[] { "b", "a", "c" }, Items(dupes));
+                Assert.Equal(new[] { "a", "c", "b" }, Items(dupes));
 
                 List<string> names = new List<string> { "Red", "Blue" }, values = new List<string> { "r", "b" };
                 Assert.Equal(new[] { "b", "", "Blue", "" }, new[] { ComboBoxes.GetValueFromList(names, values, "Blue"), ComboBoxes.GetValueFromList(names, values, "Green"),

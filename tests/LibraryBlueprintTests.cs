@@ -88,6 +88,8 @@ namespace Tests
                 Assert.Equal("Cast_Spell", item.Properties.Single().PropertyName.ToString());
                 Assert.Contains(item, main.Module.Items);
                 Assert.Contains("Tag: old_map", File.ReadAllLines(FileOf(item)));
+                Assert.Contains("LocalizedName: Old Map {Quest}", File.ReadAllLines(FileOf(item)));
+                Assert.Contains("Classification: Rendalio Quest|Maps|Q7", File.ReadAllLines(FileOf(item)));
 
                 NWN2ItemBlueprint ore = CreateBlueprint.CreateItem("Iron Ore", "iron_ore", 3, "Ing", "Smithing", "Other");
                 Assert.Equal("Rendalio Craft|Smithing|Recipe Ingredients", ore.Classification);
@@ -97,6 +99,7 @@ namespace Tests
                 Assert.Equal(new[] { "gate_trap", "gate_trap_r", "Rendalio Quest|Traps|Q7", "leg_quest_triggers" },
                     new[] { trigger.Tag, trigger.ResourceName.Value, trigger.Classification, trigger.OnEnter.ToString() });
                 Assert.Contains(trigger, main.Module.Triggers);
+                Assert.Contains("OnEnter: leg_quest_triggers", File.ReadAllLines(FileOf(trigger)));
 
                 NWN2PlaceableBlueprint chest = CreateBlueprint.CreatePlaceable("Old Chest", "old_chest", 5, "Chests", "leg_tele_gowp", false, "Q7", "Quest");
                 Assert.Equal(new[] { "old_chest", "old_chest", "Rendalio Quest|Chests|Q7" }, new[] { chest.Tag, chest.ResourceName.Value, chest.Classification });
@@ -119,6 +122,8 @@ namespace Tests
                 NWN2CreatureBlueprint guardCopy = CreateBlueprint.CreateCreatureCopy("gate_guard", "Guards", false, "Q8", "Quest");
                 Assert.Equal(new[] { "gate_guard0", "gate_guard0" }, new[] { guardCopy.Tag, guardCopy.ResourceName.Value });
                 Assert.True(new NWN2Blueprint[] { mapCopy, chestCopy, guardCopy }.All(b => File.Exists(FileOf(b))));
+                Assert.Contains("LocalizedName: Old Map {Quest} {Quest}", File.ReadAllLines(FileOf(mapCopy)));
+                Assert.Contains("Classification: Rendalio Quest|Guards|Q8", File.ReadAllLines(FileOf(guardCopy)));
 
                 NWN2ItemBlueprint key = (NWN2ItemBlueprint)main.Module.Items[0];
                 CreateBlueprint.UseExistingItem(key, false, "Keys", "Q9", "Quest");

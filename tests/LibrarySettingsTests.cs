@@ -69,6 +69,14 @@ namespace Tests
                 LootConfig loot = new LootConfig();
                 Assert.Equal(new[] { "leg_loot2", "leg_loot2", "TRUE" }, new[] { loot.Version, loot.LootDBPrefix, loot.ItemLevels });
                 string master = Path.Combine(main.Module.Repository.DirectoryName, "leg_master.ini");
+                File.WriteAllLines(master, File.ReadAllLines(master).Take(17));
+                MasterConfig noCampaignLine = new MasterConfig();
+                Assert.Equal(new[] { "1.9", "TRUE", null }, new[] { noCampaignLine.Version, noCampaignLine.TeleportActive, noCampaignLine.CampaignLevel });
+                LibraryBlueprintTests.WriteCraftSettings(main, "FALSE");
+                string craft = Path.Combine(main.Module.Repository.DirectoryName, "leg_craft.ini");
+                File.WriteAllLines(craft, File.ReadAllLines(craft).Take(13));
+                CraftConfig noExceptionLine = new CraftConfig();
+                Assert.Equal(new[] { "90", null, null }, new[] { noExceptionLine.MaxSuccess, noExceptionLine.ExcepLimit, noExceptionLine.CampaignBlue });
                 File.WriteAllLines(master, File.ReadAllLines(master).Skip(1).Take(16).Select(l => l.Replace("127.0.0.1", "dbhost")));
                 MasterConfig noVersion = new MasterConfig();
                 Assert.Equal(new[] { "dbhost", "dbhost", "TRUE", null }, new[] { noVersion.Version, noVersion.Server, noVersion.TeleportActive, noVersion.CampaignLevel });

@@ -52,6 +52,9 @@ namespace Tests
             NWN2WaypointInstance wp = new NWN2WaypointInstance();
             InstanceVars.AddInstanceVariable(wp, "F", "Float", "2.5", "WP");
             Assert.Equal("2.5", InstanceVars.GetInstanceVariable(wp, "F", "Float", "WP"));
+            NWN2PlaceableInstance stone = new NWN2PlaceableInstance();
+            InstanceVars.UpdateInstanceVariable(stone, "F", "Float", "2.5", "Placeable");
+            Assert.Equal("2.5", InstanceVars.GetInstanceVariable(stone, "F", "Float", "Placeable"));
 
             NWN2GameArea area = new NWN2GameArea();
             ModAreaVars.AddAreaVariable(area, "F", "Float", "0.5");

@@ -47,6 +47,12 @@ namespace Tests
                 Assert.StartsWith("Error: Error 1062 has occurred", Ui.AnswerMessages(() => SQLConnect.SQLExecDirect("INSERT INTO `" + table + "` VALUES (1)", 1146)).Single());
                 Assert.StartsWith("Error: Error 1062 has occurred", Ui.AnswerMessages(() => SQLConnect.SQLExecDirect("INSERT INTO `" + table + "` VALUES (1)")).Single());
                 Assert.Equal(new[] { "1" }, Db.Column("SELECT id FROM `" + table + "`"));
+                // A failed command gives its connection back: the server holds no more connections after three of them.
+                string connections = "SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE USER = 'leg'";
+                int before = int.Parse(Db.Column(connections).Single());
+                for (int i = 0; i < 3; i++)
+                    SQLConnect.SQLExecDirect("INSERT INTO `" + table + "` VALUES (1)", 1062);
+                Assert.InRange(int.Parse(Db.Column(connections).Single()), 0, before);
                 Assert.StartsWith("SERVER=127.0.0.1;PORT=3307;DATABASE=leg_sample;", new SQLConnect().ConString);
             });
             Db.Exec("DROP TABLE `" + table + "`");

@@ -41,10 +41,31 @@ namespace Tests
                 Assert.Equal(3, Quests.GetCreatureQuestPosition(npc, "Q3"));
                 Assert.Equal("Q3", BlueprintVars.GetBluePrintVariable(npc, "LEG_QUEST_QuestID_3", "String", "NPC"));
                 Set(npc, "LEG_QUEST_PCNeeds_3", "6", true);
+                Set(npc, "LEG_QUEST_Chance_3", "40", true);
+                Set(npc, "LEG_QUEST_NextNPC_3", "7", true);
+                Set(npc, "LEG_QUEST_Item_3", "key_red");
 
                 Quests.RemoveBluePrintQuestVars("elder", BluePrintType.Creature, "Q2", true, "", true);
-                Assert.Equal(new[] { "LEG_QUEST_PCNeeds_1=4", "LEG_QUEST_PCNeeds_2=6", "LEG_QUEST_QuestID_1=Q1", "LEG_QUEST_QuestID_2=Q3", "LEG_QUEST_TotalQuests=2" },
-                    TeleportForm.Vars(npc.Variables));
+                Assert.Equal(new[] { "LEG_QUEST_Chance_2=40", "LEG_QUEST_Item_2=key_red", "LEG_QUEST_NextNPC_2=7", "LEG_QUEST_PCNeeds_1=4", "LEG_QUEST_PCNeeds_2=6",
+                    "LEG_QUEST_QuestID_1=Q1", "LEG_QUEST_QuestID_2=Q3", "LEG_QUEST_TotalQuests=2" }, TeleportForm.Vars(npc.Variables));
+
+                // A placeable's item and a trigger's next NPC move down with their quest.
+                NWN2PlaceableBlueprint chest = new NWN2PlaceableBlueprint { ResourceName = new OEIResRef("chest") };
+                NWN2TriggerBlueprint zone = new NWN2TriggerBlueprint { ResourceName = new OEIResRef("zone") };
+                main.Module.Placeables.Add(chest);
+                main.Module.Triggers.Add(zone);
+                foreach (INWN2Blueprint b in new INWN2Blueprint[] { chest, zone })
+                {
+                    Set(b, "LEG_QUEST_TotalQuests", "2", true);
+                    Set(b, "LEG_QUEST_QuestID_1", "Q1");
+                    Set(b, "LEG_QUEST_QuestID_2", "Q2");
+                }
+                Set(chest, "LEG_QUEST_Item_2", "key_blue");
+                Set(zone, "LEG_QUEST_NextNPC_2", "9", true);
+                Quests.RemoveBluePrintQuestVars("chest", BluePrintType.Placeable, "Q1", true, "", true);
+                Quests.RemoveBluePrintQuestVars("zone", BluePrintType.Trigger, "Q1", true, "", true);
+                Assert.Equal(new[] { "LEG_QUEST_Item_1=key_blue", "LEG_QUEST_QuestID_1=Q2", "LEG_QUEST_TotalQuests=1" }, TeleportForm.Vars(chest.Variables));
+                Assert.Equal(new[] { "LEG_QUEST_NextNPC_1=9", "LEG_QUEST_QuestID_1=Q2", "LEG_QUEST_TotalQuests=1" }, TeleportForm.Vars(zone.Variables));
             });
         }
 

@@ -100,6 +100,7 @@ namespace Tests
                 NWN2GameScript exit = new NWN2GameScript(Script(module, "leg_all_masteronexit"));
                 Scripts.AttachScriptToArea(area, enter, exit);
                 Assert.Equal(new[] { "leg_all_masteronenter", "lg_cox_area_exit" }, new[] { area.OnClientEnterScript.ToString(), area.OnExitScript.ToString() });
+                Assert.True(exit.Loaded);
                 Assert.Equal(1, viewer.SaveCount);
                 Assert.Null(main.GetViewerForResource(area));
                 Scripts.AttachScriptToArea(area, enter, exit);

@@ -438,7 +438,8 @@ namespace syvevia
 
         /// <summary>
         /// Removes an item when its text equals another item's text, comparing by ToString. The
-        /// first matching duplicate found is removed, and the scan goes on from the next position.
+        /// first matching duplicate found is removed, and the scan goes on from the same position,
+        /// which now holds the next item.
         /// </summary>
         public static void RemoveDupesComboBox(ComboBox comboBox)
         {
@@ -450,6 +451,7 @@ namespace syvevia
                     if (j != i && comboBox.Items[i].ToString() == comboBox.Items[j].ToString())
                     {
                         comboBox.Items.RemoveAt(i);
+                        i--;
                         break;
                     }
                 }
@@ -543,6 +545,10 @@ namespace syvevia
                         sCell = sCell.Replace("FEAT_", "");
                         sCell = sCell.Replace("_", " ");
                         sCell = ti.ToTitleCase(sCell.ToLower());
+                        break;
+                    case "spells":
+                    case "appearance":
+                        sCell = Thread.CurrentThread.CurrentCulture.TextInfo.ToTitleCase(sCell.Replace("_", " ").ToLower());
                         break;
                     case "visualeffects":
                     case "sj_sef_browser":

@@ -150,14 +150,16 @@ namespace syvevia
 
                 // Optional trailing settings are read only when the file has enough lines. Each
                 // check counts the whole file again. Older files without these lines leave the
-                // properties null.
-                if (Utility.CountLinesInFile(sPath) > 16)
+                // properties null. The campaign and time lines come one line later in a file with
+                // a version line.
+                int iVersionLine = Regex.Match(this.Version, "^[0-9]").Success ? 1 : 0;
+                if (Utility.CountLinesInFile(sPath) > 16 + iVersionLine)
                 {
                     line = text.ReadLine();
                     this.CampaignLevel = Regex.Replace(line, ".*=", "");
                 }
 
-                if (Utility.CountLinesInFile(sPath) > 19)
+                if (Utility.CountLinesInFile(sPath) > 17 + iVersionLine)
                 {
                     line = text.ReadLine();
                     this.TimeActive = Regex.Replace(line, ".*=", "");

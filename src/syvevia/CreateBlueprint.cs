@@ -262,10 +262,6 @@ namespace syvevia
 
             //only used by Quest for organization.
 
-            myBluePrint.OEISerialize();
-
-
-
             if (sPlugin == "Quest")
 
             {
@@ -301,6 +297,9 @@ namespace syvevia
             myBluePrint.LocalizedName.SetString(sItemName, BWLanguages.CurrentLanguage, BWLanguages.Gender.Male);
 
 
+
+            // Serialized after the name and classification are set, so the file holds them.
+            myBluePrint.OEISerialize();
 
             // A fresh DirectoryResourceRepository is created per blueprint, and it is disposed
             // once serialization has finished with it.
@@ -611,10 +610,6 @@ namespace syvevia
 
 
 
-            myScriptTriggerBluePrint.OEISerialize();
-
-
-
             if (sPlugin == "Quest")
 
             {
@@ -638,7 +633,7 @@ namespace syvevia
                 #region AI Stuff
 
                 // An empty OnEnter script falls back to the Quest default trigger script. This
-                // happens only for the Quest plugin and only after serialization has already run.
+                // happens only for the Quest plugin.
                 if (OnEnterScript == "")
 
                 {
@@ -684,6 +679,8 @@ namespace syvevia
             }
 
 
+
+            myScriptTriggerBluePrint.OEISerialize();
 
             myScriptTriggerBluePrint.Resource.Repository.Dispose();
 
@@ -1327,12 +1324,6 @@ namespace syvevia
 
 
 
-            // Serialization runs before the Quest classification and name edits below. Those edits
-            // land on the in-memory blueprint after it has been written.
-            myNewBluePrint.OEISerialize();
-
-
-
             if (sPlugin == "Quest")
 
             {
@@ -1373,6 +1364,9 @@ namespace syvevia
             }
 
 
+
+            // Serialized after the Quest classification and name edits above, so the file holds them.
+            myNewBluePrint.OEISerialize();
 
             myNewBluePrint.Resource.Repository.Dispose();
 
@@ -1490,7 +1484,6 @@ namespace syvevia
 
 
 
-            // Unlike the other creators, this method does not serialize before the Quest edits.
             // Its single OEISerialize call at the end includes the classification, name and script
             // changes.
             myNewBluePrint.ResourceName = new OEIResRef(sNewResRef);
@@ -1709,18 +1702,7 @@ namespace syvevia
 
             myNewBluePrint.ResourceName = new OEIResRef(sNewResRef);
 
-
-
-            myNewBluePrint.OEISerialize();
-
             #endregion
-
-
-
-            // The file repository is disposed before the Quest changes below are made.
-            // Classification, name and conversation are set after OEISerialize, so they are
-            // changed only in memory on the returned object.
-            myNewBluePrint.Resource.Repository.Dispose();
 
 
 
@@ -1873,6 +1855,14 @@ namespace syvevia
                 #endregion
 
             }
+
+
+
+            // Serialized after the Quest classification, name and conversation edits above, so
+            // the file holds them.
+            myNewBluePrint.OEISerialize();
+
+            myNewBluePrint.Resource.Repository.Dispose();
 
 
 

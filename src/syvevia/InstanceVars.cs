@@ -345,6 +345,7 @@ namespace syvevia
             {
                 case "Integer": { myVar.ValueInt = Convert.ToInt32(sValue); break; }
                 case "String": { myVar.ValueString = sValue; break; }
+                case "Float": { myVar.ValueFloat = (float)Convert.ToDouble(sValue); break; }
             }
 
             myBluePrint.Variables.Add(myVar);
@@ -391,6 +392,7 @@ namespace syvevia
                 {
                     case "String": { sReturn = myVar.ValueString; break; }
                     case "Integer": { sReturn = Convert.ToString(myVar.ValueInt); break; }
+                    case "Float": { sReturn = Convert.ToString(myVar.ValueFloat); break; }
                 }
 
             }

@@ -490,10 +490,10 @@ namespace syvevia
                 }
             }
 
-            // The count is lowered by one and never below zero. The variable is removed and
-            // re-added with the new value rather than edited in place. If no count variable
-            // exists, nothing is written.
-            if (bDropQuestCount == true)
+            // The count is lowered by one and never below zero, and only when the quest's slot
+            // variable was found. The variable is removed and re-added with the new value rather
+            // than edited in place. If no count variable exists, nothing is written.
+            if (bDropQuestCount == true && myVar != null)
             {
                 iQuests = iQuests - 1;
                 if (iQuests < 0)
@@ -584,8 +584,9 @@ namespace syvevia
                 }
             }
 
-            // The count is lowered by one, floored at zero, and re-added with the new value.
-            if (bDropQuestCount == true)
+            // When the quest's slot variable was found, the count is lowered by one, floored at
+            // zero, and re-added with the new value.
+            if (bDropQuestCount == true && myVar != null)
             {
                 iQuests = iQuests - 1;
                 if (iQuests < 0)
@@ -687,7 +688,7 @@ namespace syvevia
                 }
             }
 
-            if (bDropQuestCount == true)
+            if (bDropQuestCount == true && myVar != null)
             {
                 iQuests = iQuests - 1;
                 if (iQuests < 0)
@@ -776,7 +777,7 @@ namespace syvevia
                 }
             }
 
-            if (bDropQuestCount == true)
+            if (bDropQuestCount == true && myVar != null)
             {
                 iQuests = iQuests - 1;
                 if (iQuests < 0)
@@ -846,12 +847,15 @@ namespace syvevia
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_Action_" + z.ToString(), "LEG_QUEST_Action_" + (z - 1).ToString(), VarType.String);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_MinQty_" + z.ToString(), "LEG_QUEST_MinQty_" + (z - 1).ToString(), VarType.Integer);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_MaxQty_" + z.ToString(), "LEG_QUEST_MaxQty_" + (z - 1).ToString(), VarType.Integer);
+                    ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_Chance_" + z.ToString(), "LEG_QUEST_Chance_" + (z - 1).ToString(), VarType.Integer);
+                    ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_Item_" + z.ToString(), "LEG_QUEST_Item_" + (z - 1).ToString(), VarType.String);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_NPCAdvance_" + z.ToString(), "LEG_QUEST_NPCAdvance_" + (z - 1).ToString(), VarType.Integer);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_ObjectiveAdvance_" + z.ToString(), "LEG_QUEST_ObjectiveAdvance_" + (z - 1).ToString(), VarType.Integer);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_ItemToolEffect_" + z.ToString(), "LEG_QUEST_ItemToolEffect_" + (z - 1).ToString(), VarType.Integer);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_ItemToolTarget_" + z.ToString(), "LEG_QUEST_ItemToolTarget_" + (z - 1).ToString(), VarType.Integer);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_ItemToolTag_" + z.ToString(), "LEG_QUEST_ItemToolTag_" + (z - 1).ToString(), VarType.Integer);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_NPCID_" + z.ToString(), "LEG_QUEST_NPCID_" + (z - 1).ToString(), VarType.Integer);
+                    ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_NextNPC_" + z.ToString(), "LEG_QUEST_NextNPC_" + (z - 1).ToString(), VarType.Integer);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_Requirement_" + z.ToString(), "LEG_QUEST_Requirement_" + (z - 1).ToString(), VarType.String);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_QuestStarted_" + z.ToString(), "LEG_QUEST_QuestStarted_" + (z - 1).ToString(), VarType.String);
                     ChangeCreatureQuestVariable(myBluePrint, "LEG_QUEST_Starter_" + z.ToString(), "LEG_QUEST_Starter_" + (z - 1).ToString(), VarType.Integer);
@@ -919,7 +923,7 @@ namespace syvevia
                     ChangePlaceableQuestVariable(myBluePrint, "LEG_QUEST_MinQty_" + z.ToString(), "LEG_QUEST_MinQty_" + (z - 1).ToString(), VarType.Integer);
                     ChangePlaceableQuestVariable(myBluePrint, "LEG_QUEST_MaxQty_" + z.ToString(), "LEG_QUEST_MaxQty_" + (z - 1).ToString(), VarType.Integer);
                     ChangePlaceableQuestVariable(myBluePrint, "LEG_QUEST_Chance_" + z.ToString(), "LEG_QUEST_Chance_" + (z - 1).ToString(), VarType.Integer);
-                    ChangePlaceableQuestVariable(myBluePrint, "LEG_QUEST_Item_" + z.ToString(), "LEG_QUEST_Item_" + (z - 1).ToString(), VarType.Integer);
+                    ChangePlaceableQuestVariable(myBluePrint, "LEG_QUEST_Item_" + z.ToString(), "LEG_QUEST_Item_" + (z - 1).ToString(), VarType.String);
                     ChangePlaceableQuestVariable(myBluePrint, "LEG_QUEST_NPCAdvance_" + z.ToString(), "LEG_QUEST_NPCAdvance_" + (z - 1).ToString(), VarType.Integer);
                     ChangePlaceableQuestVariable(myBluePrint, "LEG_QUEST_ExaminedMsg_" + z.ToString(), "LEG_QUEST_ExaminedMsg_" + (z - 1).ToString(), VarType.Integer);
                     ChangePlaceableQuestVariable(myBluePrint, "LEG_QUEST_PlaceEffect_" + z.ToString(), "LEG_QUEST_PlaceEffect_" + (z - 1).ToString(), VarType.Integer);
@@ -1053,6 +1057,7 @@ namespace syvevia
                     ChangeTriggerQuestVariable(myBluePrint, "LEG_QUEST_NPCAdvance_" + z.ToString(), "LEG_QUEST_NPCAdvance_" + (z - 1).ToString(), VarType.Integer);
                     ChangeTriggerQuestVariable(myBluePrint, "LEG_QUEST_ObjectiveAdvance_" + z.ToString(), "LEG_QUEST_ObjectiveAdvance_" + (z - 1).ToString(), VarType.Integer);
                     ChangeTriggerQuestVariable(myBluePrint, "LEG_QUEST_NPCID_" + z.ToString(), "LEG_QUEST_NPCID_" + (z - 1).ToString(), VarType.Integer);
+                    ChangeTriggerQuestVariable(myBluePrint, "LEG_QUEST_NextNPC_" + z.ToString(), "LEG_QUEST_NextNPC_" + (z - 1).ToString(), VarType.Integer);
                     ChangeTriggerQuestVariable(myBluePrint, "LEG_QUEST_Requirement_" + z.ToString(), "LEG_QUEST_Requirement_" + (z - 1).ToString(), VarType.String);
                     ChangeTriggerQuestVariable(myBluePrint, "LEG_QUEST_QuestStarted_" + z.ToString(), "LEG_QUEST_QuestStarted_" + (z - 1).ToString(), VarType.String);
                     ChangeTriggerQuestVariable(myBluePrint, "LEG_QUEST_Starter_" + z.ToString(), "LEG_QUEST_Starter_" + (z - 1).ToString(), VarType.Integer);

@@ -47,11 +47,14 @@ namespace syvevia
                 // A fresh instance is made on each call, so the connection string is rebuilt from
                 // MasterConfig every time.
                 SQLConnect o = new SQLConnect();
-                MySqlConnection Conn = new MySqlConnection(o.ConString);
-                MySqlCommand cmdMySql = new MySqlCommand(sSQL, Conn);
-                Conn.Open();
-                cmdMySql.ExecuteNonQuery();
-                Conn.Close();
+                // The connection is disposed when the command fails as well.
+                using (MySqlConnection Conn = new MySqlConnection(o.ConString))
+                {
+                    MySqlCommand cmdMySql = new MySqlCommand(sSQL, Conn);
+                    Conn.Open();
+                    cmdMySql.ExecuteNonQuery();
+                    Conn.Close();
+                }
 
             }
             catch (MySqlException ex)

@@ -654,11 +654,11 @@ namespace syvevia
             //On Exit Script
             scriptProperty = typeof(NWN2GameArea).GetProperty("OnExitScript");
 
-            // The enter script is loaded again before the exit step, so the exit script's Resource
-            // depends on it already being loaded.
-            if (!RendalioEnterEventScript.Loaded)
+            // The exit script is loaded on demand too, so its Resource is available when it is
+            // assigned.
+            if (!RendalioExitEventScript.Loaded)
             {
-                RendalioEnterEventScript.Demand();
+                RendalioExitEventScript.Demand();
             }
             originalScript = null;
             entry = null;

@@ -728,8 +728,9 @@ namespace syvevia
                 MaxSkillLevels = Regex.Replace(sVer, ".*=", "");
                 sVer = _craft_ini.ReadLine();
                 MaxSuccess = Regex.Replace(sVer, ".*=", "");
-                // With more than 12 lines, one extra value is read after MaxSuccess.
-                if (Utility.CountLinesInFile(toolsetsettings) > 12)
+                // With more than 12 lines, or 13 with a version line, one extra value is read
+                // after MaxSuccess.
+                if (Utility.CountLinesInFile(toolsetsettings) > (Regex.Match(Version, "^[0-9]").Success ? 13 : 12))
                 {
                     sVer = _craft_ini.ReadLine();
                     ExcepLimit = Regex.Replace(sVer, ".*=", "");
