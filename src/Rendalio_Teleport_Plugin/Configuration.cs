@@ -135,7 +135,6 @@ namespace Rendalio_Teleport_Plugin
             string sTargetFolder = "";
             if (myMasterConfig.CampaignLevel == "TRUE")
             {
-                NWN2Campaign campaign = new NWN2Campaign();
                 NWN2Toolset.NWN2.Data.Campaign.NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
                 myCampaign.Repository.CreateResource(myResRef, fileType);
                 sTargetFolder = Path.Combine(myCampaign.Repository.DirectoryName, sScriptName);
@@ -275,7 +274,6 @@ namespace Rendalio_Teleport_Plugin
             {
                 if (myMasterConfig.CampaignLevel == "TRUE")
                 {
-                    NWN2Campaign campaign = new NWN2Campaign();
                     NWN2Toolset.NWN2.Data.Campaign.NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
                     myCampaign.Scripts.Add(newScript);
                 }
