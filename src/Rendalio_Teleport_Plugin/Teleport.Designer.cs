@@ -294,7 +294,7 @@ namespace Rendalio_Teleport_Plugin
             this.radioButtonStandard.TabStop = true;
             this.radioButtonStandard.Text = "Standard Teleport";
             this.radioButtonStandard.UseVisualStyleBackColor = true;
-            this.radioButtonStandard.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.radioButtonStandard.CheckedChanged += new System.EventHandler(this.radioButtonStandard_CheckedChanged);
             // 
             // radioButtonInstanceTP
             // 

@@ -1471,7 +1471,7 @@ namespace Rendalio_Teleport_Plugin
         /// Standard Teleport hides and blanks every server field and re-enables all destination
         /// types.
         /// </summary>
-        private void radioButton1_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonStandard_CheckedChanged(object sender, EventArgs e)
         {
             radioButtonBindPoint.Enabled = true;
             radioButtonRezSite.Enabled = true;
