@@ -36,8 +36,8 @@ namespace Rendalio_Teleport_Plugin
         /// <summary>
         /// Set in Load to the selected instance or blueprint; Finish writes to the same object.
         /// </summary>
-        private INWN2Instance instance1;
-        private INWN2Blueprint blueprint1;
+        private INWN2Instance myInstance;
+        private INWN2Blueprint myBlueprint;
         private NWN2GameArea myArea;
 
         /// <summary>
@@ -314,30 +314,30 @@ namespace Rendalio_Teleport_Plugin
                                     {
                                         // This is a throwaway object of the expected class, used
                                         // only for its runtime type in the comparison below.
-                                        case 1: instance1 = new NWN2PlaceableInstance(); break;
-                                        case 2: instance1 = new NWN2WaypointInstance(); break;
-                                        case 3: instance1 = new NWN2DoorInstance(); break;
-                                        case 8: instance1 = new NWN2TriggerInstance(); break;
+                                        case 1: myInstance = new NWN2PlaceableInstance(); break;
+                                        case 2: myInstance = new NWN2WaypointInstance(); break;
+                                        case 3: myInstance = new NWN2DoorInstance(); break;
+                                        case 8: myInstance = new NWN2TriggerInstance(); break;
                                     }
                                     // This is an exact runtime type comparison, so a selected
                                     // object of any other class, a derived one included, does not
                                     // match. The first non-matching selection shows the error and
                                     // closes the form.
-                                    if (enumerator.Current.GetType() == instance1.GetType())
+                                    if (enumerator.Current.GetType() == myInstance.GetType())
                                     {
                                         switch (myType)
                                         {
-                                            case 1: instance1 = (NWN2PlaceableInstance)enumerator.Current; break;
-                                            case 2: instance1 = (NWN2WaypointInstance)enumerator.Current; break;
-                                            case 3: instance1 = (NWN2DoorInstance)enumerator.Current; break;
-                                            case 8: instance1 = (NWN2TriggerInstance)enumerator.Current; break;
+                                            case 1: myInstance = (NWN2PlaceableInstance)enumerator.Current; break;
+                                            case 2: myInstance = (NWN2WaypointInstance)enumerator.Current; break;
+                                            case 3: myInstance = (NWN2DoorInstance)enumerator.Current; break;
+                                            case 8: myInstance = (NWN2TriggerInstance)enumerator.Current; break;
                                         }
 
                                         // The count variable says how many numbered variable sets
                                         // exist, from _1 up to the count. An empty value means the
                                         // object holds no portal setup.
-                                        temp = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Destinations", "Integer", sType);
-                                        textBoxCooldown.Text = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Cooldown", "Integer", sType);
+                                        temp = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Destinations", "Integer", sType);
+                                        textBoxCooldown.Text = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Cooldown", "Integer", sType);
                                         if (temp != "")
                                         {
                                             string sCountDest = "";
@@ -351,33 +351,33 @@ namespace Rendalio_Teleport_Plugin
                                                 sCountDest = iDestCount.ToString();
                                                 sListItemName = "";
 
-                                                string sDest = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_WPName_" + sCountDest, "String", sType);
-                                                string sType1 = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_DestType_" + sCountDest, "String", sType);
+                                                string sDest = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_WPName_" + sCountDest, "String", sType);
+                                                string sType1 = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_DestType_" + sCountDest, "String", sType);
 
-                                                string sReq = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_RequirementType_" + sCountDest, "String", sType);
+                                                string sReq = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_RequirementType_" + sCountDest, "String", sType);
 
-                                                string sItem = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Item_" + sCountDest, "String", sType);
-                                                string sFeat = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Feat_" + sCountDest, "Integer", sType);
-                                                string sMinLevel = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_MinLevel_" + sCountDest, "Integer", sType);
-                                                string sMaxLevel = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_MaxLevel_" + sCountDest, "Integer", sType);
-                                                string sQSReq = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_QuestStarted_" + sCountDest, "String", sType);
-                                                string sQNSReq = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_QuestNotStarted_" + sCountDest, "String", sType);
-                                                string sQFReq = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_QuestFinished_" + sCountDest, "String", sType);
-                                                string sRace = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Race_" + sCountDest, "Integer", sType);
-                                                string sSubRace = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_SubRace_" + sCountDest, "Integer", sType);
-                                                string sAlign = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Alignment_" + sCountDest, "String", sType);
-                                                string sTPEffect = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Effect_" + sCountDest, "Integer", sType);
-                                                string sDelay = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Delay_" + sCountDest, "Integer", sType);
-                                                string sSoundEffect = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_SoundEffect_" + sCountDest, "String", sType);
-                                                string sSpecialDelayEffect = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_SpecialDelayEffect_" + sCountDest, "Integer", sType);
-                                                string sPartyTele = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_TPParty_" + sCountDest, "Integer", sType);
-                                                string sPID = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_PortalID_" + sCountDest, "String", sType);
-                                                string sDelayAnim = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_DelayAnimation_" + sCountDest, "String", sType);
-                                                string sSkill = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Skill_" + sCountDest, "Integer", sType);
-                                                string sSkillDC = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_SkillDC_" + sCountDest, "Integer", sType);
-                                                string sSkillShow = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_SkillShow_" + sCountDest, "Integer", sType);
-                                                string sMessage = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Message_" + sCountDest, "String", sType);
-                                                string sOption1 = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Option1_" + sCountDest, "Integer", sType);
+                                                string sItem = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Item_" + sCountDest, "String", sType);
+                                                string sFeat = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Feat_" + sCountDest, "Integer", sType);
+                                                string sMinLevel = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_MinLevel_" + sCountDest, "Integer", sType);
+                                                string sMaxLevel = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_MaxLevel_" + sCountDest, "Integer", sType);
+                                                string sQSReq = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_QuestStarted_" + sCountDest, "String", sType);
+                                                string sQNSReq = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_QuestNotStarted_" + sCountDest, "String", sType);
+                                                string sQFReq = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_QuestFinished_" + sCountDest, "String", sType);
+                                                string sRace = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Race_" + sCountDest, "Integer", sType);
+                                                string sSubRace = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_SubRace_" + sCountDest, "Integer", sType);
+                                                string sAlign = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Alignment_" + sCountDest, "String", sType);
+                                                string sTPEffect = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Effect_" + sCountDest, "Integer", sType);
+                                                string sDelay = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Delay_" + sCountDest, "Integer", sType);
+                                                string sSoundEffect = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_SoundEffect_" + sCountDest, "String", sType);
+                                                string sSpecialDelayEffect = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_SpecialDelayEffect_" + sCountDest, "Integer", sType);
+                                                string sPartyTele = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_TPParty_" + sCountDest, "Integer", sType);
+                                                string sPID = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_PortalID_" + sCountDest, "String", sType);
+                                                string sDelayAnim = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_DelayAnimation_" + sCountDest, "String", sType);
+                                                string sSkill = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Skill_" + sCountDest, "Integer", sType);
+                                                string sSkillDC = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_SkillDC_" + sCountDest, "Integer", sType);
+                                                string sSkillShow = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_SkillShow_" + sCountDest, "Integer", sType);
+                                                string sMessage = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Message_" + sCountDest, "String", sType);
+                                                string sOption1 = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Option1_" + sCountDest, "Integer", sType);
 
                                                 string ServerIP = "";
                                                 string ServerBPort = "";
@@ -754,7 +754,7 @@ namespace Rendalio_Teleport_Plugin
             else if (myType >= 5)
             {
                 // The loop returns only after a blueprint with stored destinations is loaded. A
-                // matching blueprint without destinations still sets blueprint1 and the loop goes
+                // matching blueprint without destinations still sets myBlueprint and the loop goes
                 // on, so the last such selection becomes the object Finish writes to.
                 var enumerator = NWN2ToolsetMainForm.App.BlueprintView.Selection.GetEnumerator();
                 enumerator.Reset();
@@ -763,24 +763,24 @@ namespace Rendalio_Teleport_Plugin
                     //Setup based on type
                     switch (myType)
                     {
-                        case 5: blueprint1 = new NWN2ItemBlueprint(); break;
-                        case 6: blueprint1 = new NWN2PlaceableBlueprint(); break;
-                        case 7: blueprint1 = new NWN2TriggerBlueprint(); break;
+                        case 5: myBlueprint = new NWN2ItemBlueprint(); break;
+                        case 6: myBlueprint = new NWN2PlaceableBlueprint(); break;
+                        case 7: myBlueprint = new NWN2TriggerBlueprint(); break;
                     }
 
-                    if (enumerator.Current.GetType() == blueprint1.GetType())
+                    if (enumerator.Current.GetType() == myBlueprint.GetType())
                     {
                         switch (myType)
                         {
-                            case 5: blueprint1 = (NWN2ItemBlueprint)enumerator.Current; break;
-                            case 6: blueprint1 = (NWN2PlaceableBlueprint)enumerator.Current; break;
-                            case 7: blueprint1 = (NWN2TriggerBlueprint)enumerator.Current; break;
+                            case 5: myBlueprint = (NWN2ItemBlueprint)enumerator.Current; break;
+                            case 6: myBlueprint = (NWN2PlaceableBlueprint)enumerator.Current; break;
+                            case 7: myBlueprint = (NWN2TriggerBlueprint)enumerator.Current; break;
                         }
 
-                        if (blueprint1 != null)
+                        if (myBlueprint != null)
                         {
-                            temp = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Destinations", "Integer", sType);
-                            textBoxCooldown.Text = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Cooldown", "Integer", sType);
+                            temp = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Destinations", "Integer", sType);
+                            textBoxCooldown.Text = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Cooldown", "Integer", sType);
                             if (temp != "")
                             {
                                 string sCountDest = "";
@@ -794,32 +794,32 @@ namespace Rendalio_Teleport_Plugin
                                     sCountDest = iDestCount.ToString();
                                     sListItemName = "";
 
-                                    string sDest = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_WPName_" + sCountDest, "String", sType);
-                                    string sType1 = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_DestType_" + sCountDest, "String", sType);
-                                    string sReq = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_RequirementType_" + sCountDest, "String", sType);
+                                    string sDest = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_WPName_" + sCountDest, "String", sType);
+                                    string sType1 = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_DestType_" + sCountDest, "String", sType);
+                                    string sReq = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_RequirementType_" + sCountDest, "String", sType);
 
-                                    string sItem = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Item_" + sCountDest, "String", sType);
-                                    string sFeat = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Feat_" + sCountDest, "Integer", sType);
-                                    string sMinLevel = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_MinLevel_" + sCountDest, "Integer", sType);
-                                    string sMaxLevel = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_MaxLevel_" + sCountDest, "Integer", sType);
-                                    string sQSReq = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_QuestStarted_" + sCountDest, "String", sType);
-                                    string sQNSReq = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_QuestNotStarted_" + sCountDest, "String", sType);
-                                    string sQFReq = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_QuestFinished_" + sCountDest, "String", sType);
-                                    string sRace = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Race_" + sCountDest, "Integer", sType);
-                                    string sSubRace = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_SubRace_" + sCountDest, "Integer", sType);
-                                    string sAlign = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Alignment_" + sCountDest, "String", sType);
-                                    string sTPEffect = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Effect_" + sCountDest, "Integer", sType);
-                                    string sDelay = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Delay_" + sCountDest, "Integer", sType);
-                                    string sSoundEffect = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_SoundEffect_" + sCountDest, "String", sType);
-                                    string sSpecialDelayEffect = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_SpecialDelayEffect_" + sCountDest, "Integer", sType);
-                                    string sPartyTele = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_TPParty_" + sCountDest, "Integer", sType);
-                                    string sPID = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_PortalID_" + sCountDest, "String", sType);
-                                    string sDelayAnim = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_DelayAnimation_" + sCountDest, "String", sType);
-                                    string sSkill = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Skill_" + sCountDest, "Integer", sType);
-                                    string sSkillDC = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_SkillDC_" + sCountDest, "Integer", sType);
-                                    string sSkillShow = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_SkillShow_" + sCountDest, "Integer", sType);
-                                    string sMessage = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Message_" + sCountDest, "String", sType);
-                                    string sOption1 = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Option1_" + sCountDest, "Integer", sType);
+                                    string sItem = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Item_" + sCountDest, "String", sType);
+                                    string sFeat = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Feat_" + sCountDest, "Integer", sType);
+                                    string sMinLevel = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_MinLevel_" + sCountDest, "Integer", sType);
+                                    string sMaxLevel = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_MaxLevel_" + sCountDest, "Integer", sType);
+                                    string sQSReq = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_QuestStarted_" + sCountDest, "String", sType);
+                                    string sQNSReq = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_QuestNotStarted_" + sCountDest, "String", sType);
+                                    string sQFReq = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_QuestFinished_" + sCountDest, "String", sType);
+                                    string sRace = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Race_" + sCountDest, "Integer", sType);
+                                    string sSubRace = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_SubRace_" + sCountDest, "Integer", sType);
+                                    string sAlign = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Alignment_" + sCountDest, "String", sType);
+                                    string sTPEffect = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Effect_" + sCountDest, "Integer", sType);
+                                    string sDelay = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Delay_" + sCountDest, "Integer", sType);
+                                    string sSoundEffect = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_SoundEffect_" + sCountDest, "String", sType);
+                                    string sSpecialDelayEffect = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_SpecialDelayEffect_" + sCountDest, "Integer", sType);
+                                    string sPartyTele = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_TPParty_" + sCountDest, "Integer", sType);
+                                    string sPID = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_PortalID_" + sCountDest, "String", sType);
+                                    string sDelayAnim = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_DelayAnimation_" + sCountDest, "String", sType);
+                                    string sSkill = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Skill_" + sCountDest, "Integer", sType);
+                                    string sSkillDC = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_SkillDC_" + sCountDest, "Integer", sType);
+                                    string sSkillShow = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_SkillShow_" + sCountDest, "Integer", sType);
+                                    string sMessage = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Message_" + sCountDest, "String", sType);
+                                    string sOption1 = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Option1_" + sCountDest, "Integer", sType);
 
                                     string ServerIP = "";
                                     string ServerBPort = "";
@@ -1526,11 +1526,11 @@ namespace Rendalio_Teleport_Plugin
             string sPortalType = "";
             if (myType < 4 || myType == 8)
             {
-                temp = syvevia.InstanceVars.GetInstanceVariable(instance1, "LEG_TELE_Destinations", "Integer", sType);
+                temp = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Destinations", "Integer", sType);
                 if (temp != "")
                 {
                     int iNoDest = Convert.ToInt32(temp);
-                    syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Script", "String", sType);
+                    syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Script", "String", sType);
                     // The old numbered variables are removed for the previously stored count
                     // before the new ones are written. Without this, shrinking from 5 destinations
                     // to 3 would leave every _4 and _5 variable behind. The removal also clears
@@ -1538,39 +1538,39 @@ namespace Rendalio_Teleport_Plugin
                     for (int iDestCount = 1; iDestCount <= iNoDest; iDestCount++)
                     {
                         sDestNo = iDestCount.ToString();
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_WPName_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_DestType_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_RequirementType_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_MinLevel_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_MaxLevel_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_QuestStarted_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_QuestNotStarted_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_QuestFinished_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Alignment_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Delay_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_SoundEffect_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_TPParty_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_PortalID_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Item_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Feat_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Race_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_SubRace_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Effect_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_SpecialDelayEffect_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Skill_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_SkillDC_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_SkillShow_" + sDestNo, "Integer", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Message_" + sDestNo, "String", sType);
-                        syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Option1_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_WPName_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_DestType_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_RequirementType_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_MinLevel_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_MaxLevel_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_QuestStarted_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_QuestNotStarted_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_QuestFinished_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Alignment_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Delay_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_SoundEffect_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_TPParty_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_PortalID_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Item_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Feat_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Race_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_SubRace_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Effect_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_SpecialDelayEffect_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Skill_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_SkillDC_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_SkillShow_" + sDestNo, "Integer", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Message_" + sDestNo, "String", sType);
+                        syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Option1_" + sDestNo, "Integer", sType);
                     }
                 }
                 // With no rows, the count and cooldown are removed too, so the object no longer
                 // carries a portal setup, and the form closes.
                 if (dataGridViewItems.Rows.Count <= 0)
                 {
-                    syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Destinations", "Integer", sType);
-                    syvevia.InstanceVars.RemoveInstanceVariable(instance1, "LEG_TELE_Cooldown", "Integer", sType);
+                    syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Destinations", "Integer", sType);
+                    syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Cooldown", "Integer", sType);
                     this.Hide();
                     this.Close();
                     return;
@@ -1579,8 +1579,8 @@ namespace Rendalio_Teleport_Plugin
                 // Destinations are renumbered from 1 in grid order, so a variable suffix always
                 // equals the row index + 1.
                 int iCountRow = dataGridViewItems.Rows.Count;
-                syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Destinations", "Integer", iCountRow.ToString(), sType);
-                syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Cooldown", "Integer", textBoxCooldown.Text, sType);
+                syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Destinations", "Integer", iCountRow.ToString(), sType);
+                syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Cooldown", "Integer", textBoxCooldown.Text, sType);
 
                 for (int iDestCount = 1; iDestCount <= iCountRow; iDestCount++)
                 {
@@ -1633,18 +1633,18 @@ namespace Rendalio_Teleport_Plugin
                         sPortalType = "Standard";
                     }
 
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_WPName_" + sDestNo, "String", sWPLocation, sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_DestType_" + sDestNo, "String", sDest, sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_RequirementType_" + sDestNo, "String", sType1, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_WPName_" + sDestNo, "String", sWPLocation, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_DestType_" + sDestNo, "String", sDest, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_RequirementType_" + sDestNo, "String", sType1, sType);
 
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sDelayAnim, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sDelayAnim, sType);
 
                     // Race, SubRace and Feat are first set to -1 so that destinations with any
                     // other requirement type carry -1 in them. The switch then overwrites the one
                     // that applies.
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Race_" + sDestNo, "Integer", "-1", sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_SubRace_" + sDestNo, "Integer", "-1", sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Feat_" + sDestNo, "Integer", "-1", sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Race_" + sDestNo, "Integer", "-1", sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_SubRace_" + sDestNo, "Integer", "-1", sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Feat_" + sDestNo, "Integer", "-1", sType);
 
                     // This is the position of the row's value among the quest titles. Only the
                     // quest cases use it, to take the quest ID at the same position in
@@ -1660,62 +1660,62 @@ namespace Rendalio_Teleport_Plugin
                             // the form loaded.
                             int iID = syvevia.ComboBoxes.Get2DARowFromArray(sListItemReq, sListItemName);
                             string sItemRef = sListItemReqResRef[iID];
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Item_" + sDestNo, "String", sItemRef, sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Item_" + sDestNo, "String", sItemRef, sType);
                             break;
 
                         case "Feat":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Feat_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sFeatList, sListItemName)), sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Feat_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sFeatList, sListItemName)), sType);
                             radioButtonFeat.Checked = true;
                             break;
 
                         case "Race":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Race_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sRaceList, sListItemName)), sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Race_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sRaceList, sListItemName)), sType);
 
                             break;
 
                         case "Min Level":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_MinLevel_" + sDestNo, "Integer", sListItemName, sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_MinLevel_" + sDestNo, "Integer", sListItemName, sType);
 
                             break;
 
                         case "Max Level":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_MaxLevel_" + sDestNo, "Integer", sListItemName, sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_MaxLevel_" + sDestNo, "Integer", sListItemName, sType);
 
                             break;
 
                         case "Alignment":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Alignment_" + sDestNo, "String", sListItemName, sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Alignment_" + sDestNo, "String", sListItemName, sType);
 
                             break;
 
                         case "SubRace":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_SubRace_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sSubRaceList, sListItemName)), sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_SubRace_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sSubRaceList, sListItemName)), sType);
 
                             break;
 
                         case "Quest Started":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_QuestStarted_" + sDestNo, "String", sListQuestID[iListTempPos], sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_QuestStarted_" + sDestNo, "String", sListQuestID[iListTempPos], sType);
 
                             break;
 
                         case "Quest Not Started":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_QuestNotStarted_" + sDestNo, "String", sListQuestID[iListTempPos], sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_QuestNotStarted_" + sDestNo, "String", sListQuestID[iListTempPos], sType);
 
                             break;
 
                         case "Quest Finished":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_QuestFinished_" + sDestNo, "String", sListQuestID[iListTempPos], sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_QuestFinished_" + sDestNo, "String", sListQuestID[iListTempPos], sType);
 
                             break;
 
                         case "Skill":
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Skill_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sSkillList, sListItemName)), sType);
-                            syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_SkillDC_" + sDestNo, "Integer", sSkillDC, sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Skill_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sSkillList, sListItemName)), sType);
+                            syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_SkillDC_" + sDestNo, "Integer", sSkillDC, sType);
                             // SkillShow is written only when set; the removal before this loop is
                             // what clears it otherwise.
                             if (sSkillShow == "1")
                             {
-                                syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_SkillShow_" + sDestNo, "Integer", "1", sType);
+                                syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_SkillShow_" + sDestNo, "Integer", "1", sType);
                             }
                             break;
                     }
@@ -1723,22 +1723,22 @@ namespace Rendalio_Teleport_Plugin
                     // Option1 is written only when set; the earlier removal clears it otherwise.
                     if (sOption1 == "1")
                     {
-                        syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Option1_" + sDestNo, "Integer", "1", sType);
+                        syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Option1_" + sDestNo, "Integer", "1", sType);
                     }
 
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Delay_" + sDestNo, "Integer", sDelay, sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_SoundEffect_" + sDestNo, "String", sSoundEffect, sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_TPParty_" + sDestNo, "Integer", sPartyTele, sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_PortalID_" + sDestNo, "String", sPID, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Delay_" + sDestNo, "Integer", sDelay, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_SoundEffect_" + sDestNo, "String", sSoundEffect, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_TPParty_" + sDestNo, "Integer", sPartyTele, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_PortalID_" + sDestNo, "String", sPID, sType);
 
                     // The effect is saved as its position in TPVFXTypes, the combined
                     // visualeffects-then-sj_sef_browser list, which the load path splits back into
                     // the two tables. Whatever Get2DARowFromArray returns for the cell text is
                     // stored unchanged.
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Effect_" + sDestNo, "Integer", (syvevia.ComboBoxes.Get2DARowFromArray(TPVFXTypes, sTPEffect)).ToString(), sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_SpecialDelayEffect_" + sDestNo, "Integer", (syvevia.ComboBoxes.Get2DARowFromArray(SpecialVFXTypes, sSpecialDelayEffect)).ToString(), sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Effect_" + sDestNo, "Integer", (syvevia.ComboBoxes.Get2DARowFromArray(TPVFXTypes, sTPEffect)).ToString(), sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_SpecialDelayEffect_" + sDestNo, "Integer", (syvevia.ComboBoxes.Get2DARowFromArray(SpecialVFXTypes, sSpecialDelayEffect)).ToString(), sType);
 
-                    syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Message_" + sDestNo, "String", sMessage, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Message_" + sDestNo, "String", sMessage, sType);
                 }
 
                 // sPortalType holds the kind of the last grid row processed, so the script chosen
@@ -1758,12 +1758,12 @@ namespace Rendalio_Teleport_Plugin
                 {
                     sPortalSource = "leg_tele_instancetp";
                 }
-                syvevia.InstanceVars.UpdateInstanceVariable(instance1, "LEG_TELE_Script", "String", sPortalSource, sType);
+                syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_Script", "String", sPortalSource, sType);
 
                 if (myType == 1)
                 {
                     string sUsed = "";
-                    NWN2PlaceableInstance place1 = instance1 as NWN2PlaceableInstance;
+                    NWN2PlaceableInstance place1 = myInstance as NWN2PlaceableInstance;
                     OEIShared.IO.IResourceEntry resEntryPlaceableScript = syvevia.Scripts.GetScriptResource(sPortalSource);
                     OEIShared.IO.IResourceEntry resEntryPlaceableScriptNew = null;
 
@@ -1801,7 +1801,7 @@ namespace Rendalio_Teleport_Plugin
                 else if (myType == 8)
                 {
                     string sUsed = "";
-                    NWN2TriggerInstance trigger1 = instance1 as NWN2TriggerInstance;
+                    NWN2TriggerInstance trigger1 = myInstance as NWN2TriggerInstance;
                     OEIShared.IO.IResourceEntry resEntryTriggerScript = syvevia.Scripts.GetScriptResource(sPortalSource);
                     OEIShared.IO.IResourceEntry resEntryTriggerScriptNew = null;
 
@@ -1831,7 +1831,7 @@ namespace Rendalio_Teleport_Plugin
                 else if (myType == 3)
                 {
                     string sUsed = "";
-                    NWN2DoorInstance door1 = instance1 as NWN2DoorInstance;
+                    NWN2DoorInstance door1 = myInstance as NWN2DoorInstance;
                     OEIShared.IO.IResourceEntry resEntryDoorScript = syvevia.Scripts.GetScriptResource(sPortalSource);
                     OEIShared.IO.IResourceEntry resEntryDoorScriptNew = null;
 
@@ -2053,14 +2053,14 @@ namespace Rendalio_Teleport_Plugin
             }
             else if (myType >= 5)
             {
-                temp = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_Destinations", "Integer", sType);
+                temp = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Destinations", "Integer", sType);
                 if (temp != "")
                 {
                     int iNoDest = Convert.ToInt32(temp);
                     for (int iDestCount = 1; iDestCount <= iNoDest; iDestCount++)
                     {
                         sDestNo = iDestCount.ToString();
-                        string sPortalID = syvevia.BlueprintVars.GetBluePrintVariable(blueprint1, "LEG_TELE_PortalID_" + sDestNo, "String", sType);
+                        string sPortalID = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_PortalID_" + sDestNo, "String", sType);
                         if (sPortalID != "")
                         {
                             // The old database rows of each stored portal ID are deleted here
@@ -2070,45 +2070,45 @@ namespace Rendalio_Teleport_Plugin
                             syvevia.SQLConnect.SQLExecDirect(query, 0);
                             syvevia.SQLConnect.SQLExecDirect(query2, 0);
                         }
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_WPName_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_DestType_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_RequirementType_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_MinLevel_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_MaxLevel_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_QuestStarted_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_QuestNotStarted_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_QuestFinished_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Alignment_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Delay_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_SoundEffect_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_TPParty_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_PortalID_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Item_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Feat_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Race_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_SubRace_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Effect_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_SpecialDelayEffect_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Skill_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_SkillDC_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_SkillShow_" + sDestNo, "Integer", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Message_" + sDestNo, "String", sType);
-                        syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Option1_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_WPName_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_DestType_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_RequirementType_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_MinLevel_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_MaxLevel_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_QuestStarted_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_QuestNotStarted_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_QuestFinished_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Alignment_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Delay_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_SoundEffect_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_TPParty_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_PortalID_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Item_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Feat_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Race_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_SubRace_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Effect_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_SpecialDelayEffect_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Skill_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_SkillDC_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_SkillShow_" + sDestNo, "Integer", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Message_" + sDestNo, "String", sType);
+                        syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Option1_" + sDestNo, "String", sType);
                     }
                 }
                 if (dataGridViewItems.Rows.Count <= 0)
                 {
-                    syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Destinations", "Integer", sType);
-                    syvevia.BlueprintVars.RemoveBluePrintVariable(blueprint1, "LEG_TELE_Cooldown", "Integer", sType);
+                    syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Destinations", "Integer", sType);
+                    syvevia.BlueprintVars.RemoveBluePrintVariable(myBlueprint, "LEG_TELE_Cooldown", "Integer", sType);
                     this.Hide();
                     this.Close();
                     return;
                 }
 
                 int iCountRow = dataGridViewItems.Rows.Count;
-                syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Destinations", "Integer", iCountRow.ToString(), sType);
-                syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Cooldown", "Integer", textBoxCooldown.Text, sType);
+                syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Destinations", "Integer", iCountRow.ToString(), sType);
+                syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Cooldown", "Integer", textBoxCooldown.Text, sType);
 
                 for (int iDestCount = 1; iDestCount <= iCountRow; iDestCount++)
                 {
@@ -2151,82 +2151,82 @@ namespace Rendalio_Teleport_Plugin
                         sPortalType = "Standard";
                     }
 
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_WPName_" + sDestNo, "String", sWPLocation, sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_DestType_" + sDestNo, "String", sDest, sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_RequirementType_" + sDestNo, "String", sType1, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_WPName_" + sDestNo, "String", sWPLocation, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_DestType_" + sDestNo, "String", sDest, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_RequirementType_" + sDestNo, "String", sType1, sType);
 
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sDelayAnim, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sDelayAnim, sType);
 
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Race_" + sDestNo, "Integer", "-1", sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_SubRace_" + sDestNo, "Integer", "-1", sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Feat_" + sDestNo, "Integer", "-1", sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Race_" + sDestNo, "Integer", "-1", sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_SubRace_" + sDestNo, "Integer", "-1", sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Feat_" + sDestNo, "Integer", "-1", sType);
 
                     switch (sType1)
                     {
                         case "Item":
                             int iID = syvevia.ComboBoxes.Get2DARowFromArray(sListItemReq, sListItemName);
                             string sItemRef = sListItemReqResRef[iID];
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Item_" + sDestNo, "String", sItemRef, sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Item_" + sDestNo, "String", sItemRef, sType);
                             break;
 
                         case "Feat":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Feat_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sFeatList, sListItemName)), sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Feat_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sFeatList, sListItemName)), sType);
                             radioButtonFeat.Checked = true;
                             break;
 
                         case "Race":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Race_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sRaceList, sListItemName)), sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Race_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sRaceList, sListItemName)), sType);
                             break;
 
                         case "Min Level":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_MinLevel_" + sDestNo, "Integer", sListItemName, sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_MinLevel_" + sDestNo, "Integer", sListItemName, sType);
                             break;
 
                         case "Max Level":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_MaxLevel_" + sDestNo, "Integer", sListItemName, sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_MaxLevel_" + sDestNo, "Integer", sListItemName, sType);
                             break;
 
                         case "Alignment":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Alignment_" + sDestNo, "String", sListItemName, sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Alignment_" + sDestNo, "String", sListItemName, sType);
                             break;
 
                         case "SubRace":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_SubRace_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sSubRaceList, sListItemName)), sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_SubRace_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sSubRaceList, sListItemName)), sType);
                             break;
 
                         case "Quest Started":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_QuestStarted_" + sDestNo, "String", sListItemName, sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_QuestStarted_" + sDestNo, "String", sListItemName, sType);
                             break;
 
                         case "Quest Not Started":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_QuestNotStarted_" + sDestNo, "String", sListItemName, sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_QuestNotStarted_" + sDestNo, "String", sListItemName, sType);
                             break;
 
                         case "Quest Finished":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_QuestFinished_" + sDestNo, "String", sListItemName, sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_QuestFinished_" + sDestNo, "String", sListItemName, sType);
                             break;
 
                         case "Skill":
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Skill_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sSkillList, sListItemName)), sType);
-                            syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_SkillDC_" + sDestNo, "Integer", sSkillDC, sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Skill_" + sDestNo, "Integer", Convert.ToString(syvevia.ComboBoxes.Get2DARowFromArray(sSkillList, sListItemName)), sType);
+                            syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_SkillDC_" + sDestNo, "Integer", sSkillDC, sType);
                             if (sSkillShow == "1")
                             {
-                                syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_SkillShow_" + sDestNo, "Integer", "1", sType);
+                                syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_SkillShow_" + sDestNo, "Integer", "1", sType);
                             }
                             break;
                     }
                     if (sOption1 == "1")
                     {
-                        syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Option1_" + sDestNo, "Integer", "1", sType);
+                        syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Option1_" + sDestNo, "Integer", "1", sType);
                     }
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Delay_" + sDestNo, "Integer", sDelay, sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_SoundEffect_" + sDestNo, "String", sSoundEffect, sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_TPParty_" + sDestNo, "Integer", sPartyTele, sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_PortalID_" + sDestNo, "String", sPID, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Delay_" + sDestNo, "Integer", sDelay, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_SoundEffect_" + sDestNo, "String", sSoundEffect, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_TPParty_" + sDestNo, "Integer", sPartyTele, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_PortalID_" + sDestNo, "String", sPID, sType);
 
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Effect_" + sDestNo, "Integer", (syvevia.ComboBoxes.Get2DARowFromArray(TPVFXTypes, sTPEffect)).ToString(), sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_SpecialDelayEffect_" + sDestNo, "Integer", (syvevia.ComboBoxes.Get2DARowFromArray(SpecialVFXTypes, sSpecialDelayEffect)).ToString(), sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(blueprint1, "LEG_TELE_Message_" + sDestNo, "String", sMessage, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Effect_" + sDestNo, "Integer", (syvevia.ComboBoxes.Get2DARowFromArray(TPVFXTypes, sTPEffect)).ToString(), sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_SpecialDelayEffect_" + sDestNo, "Integer", (syvevia.ComboBoxes.Get2DARowFromArray(SpecialVFXTypes, sSpecialDelayEffect)).ToString(), sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Message_" + sDestNo, "String", sMessage, sType);
                 }
 
                 // Adds a Cast Spell property built from fixed rows of itemprops, iprp_spells and
@@ -2234,7 +2234,7 @@ namespace Rendalio_Teleport_Plugin
                 // Spell, so repeated saves do not add copies.
                 if (sType == "Item")
                 {
-                    NWN2ItemBlueprint item = (NWN2ItemBlueprint)blueprint1;
+                    NWN2ItemBlueprint item = (NWN2ItemBlueprint)myBlueprint;
                     NWN2ItemPropertyInfo itemProp = new NWN2ItemPropertyInfo();
                     TwoDAReference type = new TwoDAReference("iprp_spells", "Label", false, 335);
                     TwoDAReference spellslots = new TwoDAReference("iprp_chargecost", "Label", false, 6);
