@@ -276,7 +276,7 @@ namespace Rendalio_Teleport_Plugin
                 sListItemReqResRef.Add(sListItemResRef);
             }
 
-            string temp = "";
+            string sNoDest = "";
 
             // Instances and areas need an open area viewer; blueprints come from the blueprint
             // selection instead.
@@ -336,15 +336,15 @@ namespace Rendalio_Teleport_Plugin
                                         // The count variable says how many numbered variable sets
                                         // exist, from _1 up to the count. An empty value means the
                                         // object holds no portal setup.
-                                        temp = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Destinations", "Integer", sType);
+                                        sNoDest = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Destinations", "Integer", sType);
                                         textBoxCooldown.Text = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Cooldown", "Integer", sType);
-                                        if (temp != "")
+                                        if (sNoDest != "")
                                         {
                                             string sCountDest = "";
 
                                             string sListItemName = "";
 
-                                            int iNoDest = Convert.ToInt32(temp);
+                                            int iNoDest = Convert.ToInt32(sNoDest);
                                             for (int iDestCount = 1; iDestCount <= iNoDest; iDestCount++)
                                             {
                                                 //Get the variables into the grid
@@ -352,7 +352,7 @@ namespace Rendalio_Teleport_Plugin
                                                 sListItemName = "";
 
                                                 string sDest = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_WPName_" + sCountDest, "String", sType);
-                                                string sType1 = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_DestType_" + sCountDest, "String", sType);
+                                                string sDestType = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_DestType_" + sCountDest, "String", sType);
 
                                                 string sReq = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_RequirementType_" + sCountDest, "String", sType);
 
@@ -455,33 +455,33 @@ namespace Rendalio_Teleport_Plugin
                                                 // RowCount. With 1000 visualeffects rows, 999 reads
                                                 // back as visualeffects row 999 and 1003 as
                                                 // sj_sef_browser row 3.
-                                                int iStwe = TwoDAManager.Instance.Get("visualeffects").RowCount;
+                                                int iVFXRowCount = TwoDAManager.Instance.Get("visualeffects").RowCount;
                                                 // Empty and -1 both mean no effect and leave the
                                                 // Effect cell blank. Any other stored value must be
                                                 // numeric, or Convert.ToInt32 throws.
                                                 if (sTPEffect != "" && sTPEffect != "-1")
                                                 {
                                                     string tEffect = "";
-                                                    if (Convert.ToInt32(sTPEffect) <= (iStwe - 1))
+                                                    if (Convert.ToInt32(sTPEffect) <= (iVFXRowCount - 1))
                                                     {
                                                         tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
                                                     }
                                                     else
                                                     {
-                                                        tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iStwe));
+                                                        tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iVFXRowCount));
                                                     }
                                                     sFullDataEffect = tEffect;
                                                 }
                                                 if (sSpecialDelayEffect != "" && sSpecialDelayEffect != "-1")
                                                 {
                                                     string tEffect = "";
-                                                    if (Convert.ToInt32(sSpecialDelayEffect) <= (iStwe - 1))
+                                                    if (Convert.ToInt32(sSpecialDelayEffect) <= (iVFXRowCount - 1))
                                                     {
                                                         tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
                                                     }
                                                     else
                                                     {
-                                                        tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iStwe));
+                                                        tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iVFXRowCount));
                                                     }
                                                     sFullDataSpecialDelay = tEffect;
                                                 }
@@ -530,7 +530,7 @@ namespace Rendalio_Teleport_Plugin
                                                 // option flag, max players. Finish and the
                                                 // double-click handler read cells by these indexes.
                                                 dataGridViewItems.Rows.Add(new object[] {
-                                                sType1,
+                                                sDestType,
                                                 sReq,
                                                 sListItemName,
                                                 sDest,
@@ -574,15 +574,15 @@ namespace Rendalio_Teleport_Plugin
                             }
                             else if (myType == 4)
                             {
-                                temp = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Destinations", "Integer");
+                                sNoDest = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Destinations", "Integer");
                                 textBoxCooldown.Text = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Cooldown", "Integer");
-                                if (temp != "")
+                                if (sNoDest != "")
                                 {
                                     string sCountDest = "";
 
                                     string sListItemName = "";
 
-                                    int iNoDest = Convert.ToInt32(temp);
+                                    int iNoDest = Convert.ToInt32(sNoDest);
                                     for (int iDestCount = 1; iDestCount <= iNoDest; iDestCount++)
                                     {
                                         //Get the variables into the grid
@@ -590,7 +590,7 @@ namespace Rendalio_Teleport_Plugin
                                         sListItemName = "";
 
                                         string sDest = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_WPName_" + sCountDest, "String");
-                                        string sType1 = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_DestType_" + sCountDest, "String");
+                                        string sDestType = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_DestType_" + sCountDest, "String");
                                         string sReq = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_RequirementType_" + sCountDest, "String");
 
                                         string sItem = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Item_" + sCountDest, "String");
@@ -670,30 +670,30 @@ namespace Rendalio_Teleport_Plugin
                                         // The visualeffects row count is subtracted to turn a
                                         // stored number past the visualeffects range into an
                                         // sj_sef_browser row.
-                                        int iStwe = TwoDAManager.Instance.Get("visualeffects").RowCount;
+                                        int iVFXRowCount = TwoDAManager.Instance.Get("visualeffects").RowCount;
                                         if (sTPEffect != "" && sTPEffect != "-1")
                                         {
                                             string tEffect = "";
-                                            if (Convert.ToInt32(sTPEffect) <= (iStwe - 1))
+                                            if (Convert.ToInt32(sTPEffect) <= (iVFXRowCount - 1))
                                             {
                                                 tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
                                             }
                                             else
                                             {
-                                                tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iStwe));
+                                                tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iVFXRowCount));
                                             }
                                             sFullDataEffect = tEffect;
                                         }
                                         if (sSpecialDelayEffect != "" && sSpecialDelayEffect != "-1")
                                         {
                                             string tEffect = "";
-                                            if (Convert.ToInt32(sSpecialDelayEffect) <= (iStwe - 1))
+                                            if (Convert.ToInt32(sSpecialDelayEffect) <= (iVFXRowCount - 1))
                                             {
                                                 tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
                                             }
                                             else
                                             {
-                                                tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iStwe));
+                                                tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iVFXRowCount));
                                             }
                                             sFullDataSpecialDelay = tEffect;
                                         }
@@ -718,7 +718,7 @@ namespace Rendalio_Teleport_Plugin
                                         }
 
                                         dataGridViewItems.Rows.Add(new object[] {
-                                                sType1,
+                                                sDestType,
                                                 sReq,
                                                 sListItemName,
                                                 sDest,
@@ -779,15 +779,15 @@ namespace Rendalio_Teleport_Plugin
 
                         if (myBlueprint != null)
                         {
-                            temp = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Destinations", "Integer", sType);
+                            sNoDest = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Destinations", "Integer", sType);
                             textBoxCooldown.Text = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Cooldown", "Integer", sType);
-                            if (temp != "")
+                            if (sNoDest != "")
                             {
                                 string sCountDest = "";
 
                                 string sListItemName = "";
 
-                                int iNoDest = Convert.ToInt32(temp);
+                                int iNoDest = Convert.ToInt32(sNoDest);
                                 for (int iDestCount = 1; iDestCount <= iNoDest; iDestCount++)
                                 {
                                     //Get the variables into the grid
@@ -795,7 +795,7 @@ namespace Rendalio_Teleport_Plugin
                                     sListItemName = "";
 
                                     string sDest = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_WPName_" + sCountDest, "String", sType);
-                                    string sType1 = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_DestType_" + sCountDest, "String", sType);
+                                    string sDestType = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_DestType_" + sCountDest, "String", sType);
                                     string sReq = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_RequirementType_" + sCountDest, "String", sType);
 
                                     string sItem = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Item_" + sCountDest, "String", sType);
@@ -873,30 +873,30 @@ namespace Rendalio_Teleport_Plugin
                                     //get legend effect
                                     string sFullDataEffect = "";
                                     string sFullDataSpecialDelay = "";
-                                    int iStwe = TwoDAManager.Instance.Get("visualeffects").RowCount;
+                                    int iVFXRowCount = TwoDAManager.Instance.Get("visualeffects").RowCount;
                                     if (sTPEffect != "" && sTPEffect != "-1")
                                     {
                                         string tEffect = "";
-                                        if (Convert.ToInt32(sTPEffect) <= (iStwe - 1))
+                                        if (Convert.ToInt32(sTPEffect) <= (iVFXRowCount - 1))
                                         {
                                             tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
                                         }
                                         else
                                         {
-                                            tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iStwe));
+                                            tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iVFXRowCount));
                                         }
                                         sFullDataEffect = tEffect;
                                     }
                                     if (sSpecialDelayEffect != "" && sSpecialDelayEffect != "-1")
                                     {
                                         string tEffect = "";
-                                        if (Convert.ToInt32(sSpecialDelayEffect) <= (iStwe - 1))
+                                        if (Convert.ToInt32(sSpecialDelayEffect) <= (iVFXRowCount - 1))
                                         {
                                             tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
                                         }
                                         else
                                         {
-                                            tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iStwe));
+                                            tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iVFXRowCount));
                                         }
                                         sFullDataSpecialDelay = tEffect;
                                     }
@@ -921,7 +921,7 @@ namespace Rendalio_Teleport_Plugin
                                     }
 
                                     dataGridViewItems.Rows.Add(new object[] {
-                                                sType1,
+                                                sDestType,
                                                 sReq,
                                                 sListItemName,
                                                 sDest,
@@ -1174,16 +1174,16 @@ namespace Rendalio_Teleport_Plugin
         private void dataGridViewItems_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             string sRemove = dataGridViewItems.Rows[dataGridViewItems.CurrentCell.RowIndex].Cells[0].Value.ToString();
-            int variable = dataGridViewItems.CurrentCell.RowIndex;
+            int iRow = dataGridViewItems.CurrentCell.RowIndex;
 
             // ClearForm runs first so no field keeps a value from the previous edit.
             ClearForm();
 
             // A non-empty portal ID marks a server or instance destination.
-            string fillFields = dataGridViewItems.Rows[variable].Cells[9].Value.ToString();
-            if (fillFields != "")
+            string sPortalID = dataGridViewItems.Rows[iRow].Cells[9].Value.ToString();
+            if (sPortalID != "")
             {
-                string sITotal = dataGridViewItems.Rows[variable].Cells[13].Value.ToString();
+                string sITotal = dataGridViewItems.Rows[iRow].Cells[13].Value.ToString();
                 // Only an instance count of exactly 0 restores Server Teleport. Any other value, a
                 // blank one included, restores Instance Teleport.
                 if (sITotal != "0")
@@ -1192,23 +1192,23 @@ namespace Rendalio_Teleport_Plugin
                     // are filled, because its handler blanks those fields.
                     radioButtonInstanceTP.Checked = true;
                     // Rows loaded from an area or a blueprint hold no max players value.
-                    textBoxMaxPlayers.Text = Convert.ToString(dataGridViewItems.Rows[variable].Cells[19].Value);
+                    textBoxMaxPlayers.Text = Convert.ToString(dataGridViewItems.Rows[iRow].Cells[19].Value);
                 }
                 else
                 {
                     radioButtonServerTP.Checked = true;
                 }
-                textBoxServerID.Text = fillFields;
-                textBoxIP.Text = dataGridViewItems.Rows[variable].Cells[10].Value.ToString();
-                textBoxPort.Text = dataGridViewItems.Rows[variable].Cells[11].Value.ToString();
-                textBoxPW.Text = dataGridViewItems.Rows[variable].Cells[12].Value.ToString();
+                textBoxServerID.Text = sPortalID;
+                textBoxIP.Text = dataGridViewItems.Rows[iRow].Cells[10].Value.ToString();
+                textBoxPort.Text = dataGridViewItems.Rows[iRow].Cells[11].Value.ToString();
+                textBoxPW.Text = dataGridViewItems.Rows[iRow].Cells[12].Value.ToString();
                 textBoxInstances.Text = sITotal;
             }
 
-            string dest_type = dataGridViewItems.Rows[variable].Cells[0].Value.ToString();
+            string sDestType = dataGridViewItems.Rows[iRow].Cells[0].Value.ToString();
             // The destination type is set after the server type, because the server type handlers
             // force WP Tag.
-            switch (dest_type)
+            switch (sDestType)
             {
                 case "WP": radioButtonWPTag.Checked = true; break;
                 case "Campsite": radioButtonCampsite.Checked = true; break;
@@ -1216,10 +1216,10 @@ namespace Rendalio_Teleport_Plugin
                 case "RezSite": radioButtonRezSite.Checked = true; break;
             }
 
-            string fillFields2 = dataGridViewItems.Rows[variable].Cells[1].Value.ToString();
+            string sReqType = dataGridViewItems.Rows[iRow].Cells[1].Value.ToString();
             // The requirement radio is set before the value text, because its handler clears
             // comboBoxMulti and refills it.
-            switch (fillFields2)
+            switch (sReqType)
             {
                 case "Item": radioButtonItem.Checked = true; break;
                 case "Feat": radioButtonFeat.Checked = true; break;
@@ -1234,16 +1234,16 @@ namespace Rendalio_Teleport_Plugin
                 case "Skill": radioButtonSkill.Checked = true; break;
             }
 
-            comboBoxMulti.Text = dataGridViewItems.Rows[variable].Cells[2].Value.ToString();
-            textBoxWPTag.Text = dataGridViewItems.Rows[variable].Cells[3].Value.ToString();
-            comboBoxTeleportEffect.Text = dataGridViewItems.Rows[variable].Cells[4].Value.ToString();
-            textBoxDelay.Text = dataGridViewItems.Rows[variable].Cells[5].Value.ToString();
-            comboBoxSoundEffect.Text = dataGridViewItems.Rows[variable].Cells[6].Value.ToString();
-            comboBoxSpecialDelayEffect.Text = dataGridViewItems.Rows[variable].Cells[7].Value.ToString();
-            comboBoxDelayAnimation.Text = dataGridViewItems.Rows[variable].Cells[14].Value.ToString();
-            textBoxSkillDC.Text = dataGridViewItems.Rows[variable].Cells[15].Value.ToString();
-            textBoxMessage.Text = dataGridViewItems.Rows[variable].Cells[17].Value.ToString();
-            if (dataGridViewItems.Rows[variable].Cells[16].Value.ToString() == "1")
+            comboBoxMulti.Text = dataGridViewItems.Rows[iRow].Cells[2].Value.ToString();
+            textBoxWPTag.Text = dataGridViewItems.Rows[iRow].Cells[3].Value.ToString();
+            comboBoxTeleportEffect.Text = dataGridViewItems.Rows[iRow].Cells[4].Value.ToString();
+            textBoxDelay.Text = dataGridViewItems.Rows[iRow].Cells[5].Value.ToString();
+            comboBoxSoundEffect.Text = dataGridViewItems.Rows[iRow].Cells[6].Value.ToString();
+            comboBoxSpecialDelayEffect.Text = dataGridViewItems.Rows[iRow].Cells[7].Value.ToString();
+            comboBoxDelayAnimation.Text = dataGridViewItems.Rows[iRow].Cells[14].Value.ToString();
+            textBoxSkillDC.Text = dataGridViewItems.Rows[iRow].Cells[15].Value.ToString();
+            textBoxMessage.Text = dataGridViewItems.Rows[iRow].Cells[17].Value.ToString();
+            if (dataGridViewItems.Rows[iRow].Cells[16].Value.ToString() == "1")
             {
                 checkBoxShowSkill.Checked = true;
             }
@@ -1251,7 +1251,7 @@ namespace Rendalio_Teleport_Plugin
             {
                 checkBoxShowSkill.Checked = false;
             }
-            if (dataGridViewItems.Rows[variable].Cells[8].Value.ToString() == "1")
+            if (dataGridViewItems.Rows[iRow].Cells[8].Value.ToString() == "1")
             {
                 checkBoxPartyTP.Checked = true;
             }
@@ -1259,7 +1259,7 @@ namespace Rendalio_Teleport_Plugin
             {
                 checkBoxPartyTP.Checked = false;
             }
-            if (dataGridViewItems.Rows[variable].Cells[18].Value.ToString() == "1")
+            if (dataGridViewItems.Rows[iRow].Cells[18].Value.ToString() == "1")
             {
                 checkBoxOption1.Checked = true;
             }
@@ -1522,14 +1522,14 @@ namespace Rendalio_Teleport_Plugin
             }
 
             string sDestNo = "";
-            string temp = "";
+            string sNoDest = "";
             string sPortalType = "";
             if (myType < 4 || myType == 8)
             {
-                temp = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Destinations", "Integer", sType);
-                if (temp != "")
+                sNoDest = syvevia.InstanceVars.GetInstanceVariable(myInstance, "LEG_TELE_Destinations", "Integer", sType);
+                if (sNoDest != "")
                 {
-                    int iNoDest = Convert.ToInt32(temp);
+                    int iNoDest = Convert.ToInt32(sNoDest);
                     syvevia.InstanceVars.RemoveInstanceVariable(myInstance, "LEG_TELE_Script", "String", sType);
                     // The old numbered variables are removed for the previously stored count
                     // before the new ones are written. Without this, shrinking from 5 destinations
@@ -1585,8 +1585,8 @@ namespace Rendalio_Teleport_Plugin
                 for (int iDestCount = 1; iDestCount <= iCountRow; iDestCount++)
                 {
                     sDestNo = iDestCount.ToString();
-                    string sDest = dataGridViewItems.Rows[iDestCount - 1].Cells[0].Value.ToString();
-                    string sType1 = dataGridViewItems.Rows[iDestCount - 1].Cells[1].Value.ToString();
+                    string sDestType = dataGridViewItems.Rows[iDestCount - 1].Cells[0].Value.ToString();
+                    string sReqType = dataGridViewItems.Rows[iDestCount - 1].Cells[1].Value.ToString();
                     string sListItemName = dataGridViewItems.Rows[iDestCount - 1].Cells[2].Value.ToString();
                     string sWPLocation = dataGridViewItems.Rows[iDestCount - 1].Cells[3].Value.ToString();
                     string sTPEffect = dataGridViewItems.Rows[iDestCount - 1].Cells[4].Value.ToString();
@@ -1634,8 +1634,8 @@ namespace Rendalio_Teleport_Plugin
                     }
 
                     syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_WPName_" + sDestNo, "String", sWPLocation, sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_DestType_" + sDestNo, "String", sDest, sType);
-                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_RequirementType_" + sDestNo, "String", sType1, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_DestType_" + sDestNo, "String", sDestType, sType);
+                    syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_RequirementType_" + sDestNo, "String", sReqType, sType);
 
                     syvevia.InstanceVars.UpdateInstanceVariable(myInstance, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sDelayAnim, sType);
 
@@ -1651,7 +1651,7 @@ namespace Rendalio_Teleport_Plugin
                     // sListQuestID.
                     int iListTempPos = syvevia.ComboBoxes.Get2DARowFromArray(sListQuestTitle, sListItemName);
 
-                    switch (sType1)
+                    switch (sReqType)
                     {
                         case "Item":
                             // The row holds the item's display name. Its position in sListItemReq
@@ -1763,18 +1763,18 @@ namespace Rendalio_Teleport_Plugin
                 if (myType == 1)
                 {
                     string sUsed = "";
-                    NWN2PlaceableInstance place1 = myInstance as NWN2PlaceableInstance;
+                    NWN2PlaceableInstance placeable = myInstance as NWN2PlaceableInstance;
                     OEIShared.IO.IResourceEntry resEntryPlaceableScript = syvevia.Scripts.GetScriptResource(sPortalSource);
                     OEIShared.IO.IResourceEntry resEntryPlaceableScriptNew = null;
 
                     // OnUsed is read as text only to test its script name.
-                    if (place1.OnUsed != null)
-                        sUsed = place1.OnUsed.ToString();
+                    if (placeable.OnUsed != null)
+                        sUsed = placeable.OnUsed.ToString();
 
                     // An unassigned handler counts as empty and gets the portal script directly.
                     if (sUsed == "")
                     {
-                        place1.OnUsed = resEntryPlaceableScript;
+                        placeable.OnUsed = resEntryPlaceableScript;
                     }
                     else if (Regex.Match(sUsed, "leg_spawn_trapdoor").Success || Regex.Match(sUsed, "lg_ous").Success || Regex.Match(sUsed, sPortalSource).Success)
                     {
@@ -1783,34 +1783,34 @@ namespace Rendalio_Teleport_Plugin
                     else
                     {
                         //add to old script or create new one
-                        string sscriptnewname = syvevia.Scripts.CreateRendalioScript(place1.OnUsed, sPortalSource, "ous");
+                        string sscriptnewname = syvevia.Scripts.CreateRendalioScript(placeable.OnUsed, sPortalSource, "ous");
                         // An empty name from CreateRendalioScript ends Finish with the form still
                         // open. The variables and database rows written above stay, and the
                         // placeable flags below are not set.
                         if (sscriptnewname == "") return;
                         resEntryPlaceableScriptNew = syvevia.Scripts.GetScriptResource(sscriptnewname);
-                        place1.OnUsed = resEntryPlaceableScriptNew;
+                        placeable.OnUsed = resEntryPlaceableScriptNew;
                     }
                     // Makes the placeable usable and not static so players can activate it and
                     // fire OnUsed, with no inventory.
-                    place1.Plot = true;
-                    place1.Static = false;
-                    place1.HasInventory = false;
-                    place1.Usable = true;
+                    placeable.Plot = true;
+                    placeable.Static = false;
+                    placeable.HasInventory = false;
+                    placeable.Usable = true;
                 }
                 else if (myType == 8)
                 {
                     string sUsed = "";
-                    NWN2TriggerInstance trigger1 = myInstance as NWN2TriggerInstance;
+                    NWN2TriggerInstance trigger = myInstance as NWN2TriggerInstance;
                     OEIShared.IO.IResourceEntry resEntryTriggerScript = syvevia.Scripts.GetScriptResource(sPortalSource);
                     OEIShared.IO.IResourceEntry resEntryTriggerScriptNew = null;
 
-                    if (trigger1.OnEnter != null)
-                        sUsed = trigger1.OnEnter.ToString();
+                    if (trigger.OnEnter != null)
+                        sUsed = trigger.OnEnter.ToString();
 
                     if (sUsed == "")
                     {
-                        trigger1.OnEnter = resEntryTriggerScript;
+                        trigger.OnEnter = resEntryTriggerScript;
                     }
                     else if (Regex.Match(sUsed, "lg_oue").Success || Regex.Match(sUsed, sPortalSource).Success)
                     {
@@ -1819,28 +1819,28 @@ namespace Rendalio_Teleport_Plugin
                     else
                     {
                         //add to old script or create new one
-                        string sscriptnewname = syvevia.Scripts.CreateRendalioScript(trigger1.OnEnter, sPortalSource, "oue");
+                        string sscriptnewname = syvevia.Scripts.CreateRendalioScript(trigger.OnEnter, sPortalSource, "oue");
                         // An empty name from CreateRendalioScript ends Finish with the form still
                         // open; everything written above stays.
                         if (sscriptnewname == "") return;
                         resEntryTriggerScriptNew = syvevia.Scripts.GetScriptResource(sscriptnewname);
-                        trigger1.OnEnter = resEntryTriggerScriptNew;
+                        trigger.OnEnter = resEntryTriggerScriptNew;
                     }
 
                 }
                 else if (myType == 3)
                 {
                     string sUsed = "";
-                    NWN2DoorInstance door1 = myInstance as NWN2DoorInstance;
+                    NWN2DoorInstance door = myInstance as NWN2DoorInstance;
                     OEIShared.IO.IResourceEntry resEntryDoorScript = syvevia.Scripts.GetScriptResource(sPortalSource);
                     OEIShared.IO.IResourceEntry resEntryDoorScriptNew = null;
 
-                    if (door1.OnClick != null)
-                        sUsed = door1.OnClick.ToString();
+                    if (door.OnClick != null)
+                        sUsed = door.OnClick.ToString();
 
                     if (sUsed == "")
                     {
-                        door1.OnClick = resEntryDoorScript;
+                        door.OnClick = resEntryDoorScript;
                     }
                     else if (Regex.Match(sUsed, "lg_ous").Success || Regex.Match(sUsed, sPortalSource).Success)
                     {
@@ -1849,22 +1849,22 @@ namespace Rendalio_Teleport_Plugin
                     else
                     {
                         //add to old script or create new one
-                        string sscriptnewname = syvevia.Scripts.CreateRendalioScript(door1.OnClick, sPortalSource, "ous");
+                        string sscriptnewname = syvevia.Scripts.CreateRendalioScript(door.OnClick, sPortalSource, "ous");
                         // An empty name from CreateRendalioScript ends Finish with the form still
                         // open, and the link type below is not set.
                         if (sscriptnewname == "") return;
                         resEntryDoorScriptNew = syvevia.Scripts.GetScriptResource(sscriptnewname);
-                        door1.OnClick = resEntryDoorScriptNew;
+                        door.OnClick = resEntryDoorScriptNew;
                     }
-                    door1.LinkedToType = DoorTransitionType.Destination;
+                    door.LinkedToType = DoorTransitionType.Destination;
                 }
             }
             else if (myType == 4)
             {
-                temp = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Destinations", "Integer");
-                if (temp != "")
+                sNoDest = syvevia.ModAreaVars.GetAreaVariable(myArea, "LEG_TELE_Destinations", "Integer");
+                if (sNoDest != "")
                 {
-                    int iNoDest = Convert.ToInt32(temp);
+                    int iNoDest = Convert.ToInt32(sNoDest);
                     for (int iDestCount = 1; iDestCount <= iNoDest; iDestCount++)
                     {
                         sDestNo = iDestCount.ToString();
@@ -1926,8 +1926,8 @@ namespace Rendalio_Teleport_Plugin
                 for (int iDestCount = 1; iDestCount <= iCountRow; iDestCount++)
                 {
                     sDestNo = iDestCount.ToString();
-                    string sDest = dataGridViewItems.Rows[iDestCount - 1].Cells[0].Value.ToString();
-                    string sType1 = dataGridViewItems.Rows[iDestCount - 1].Cells[1].Value.ToString();
+                    string sDestType = dataGridViewItems.Rows[iDestCount - 1].Cells[0].Value.ToString();
+                    string sReqType = dataGridViewItems.Rows[iDestCount - 1].Cells[1].Value.ToString();
                     string sListItemName = dataGridViewItems.Rows[iDestCount - 1].Cells[2].Value.ToString();
                     string sWPLocation = dataGridViewItems.Rows[iDestCount - 1].Cells[3].Value.ToString();
                     string sTPEffect = dataGridViewItems.Rows[iDestCount - 1].Cells[4].Value.ToString();
@@ -1947,7 +1947,7 @@ namespace Rendalio_Teleport_Plugin
                     string sOption1 = dataGridViewItems.Rows[iDestCount - 1].Cells[18].Value.ToString();
 
                     // Any Campsite destination sets LEG_TELE_NOSAVES on the area.
-                    if (sDest == "Campsite")
+                    if (sDestType == "Campsite")
                     {
                         syvevia.ModAreaVars.UpdateAreaVariable(myArea, "LEG_TELE_NOSAVES", "Integer", "1");
                     }
@@ -1973,8 +1973,8 @@ namespace Rendalio_Teleport_Plugin
                     }
 
                     syvevia.ModAreaVars.UpdateAreaVariable(myArea, "LEG_TELE_WPName_" + sDestNo, "String", sWPLocation);
-                    syvevia.ModAreaVars.UpdateAreaVariable(myArea, "LEG_TELE_DestType_" + sDestNo, "String", sDest);
-                    syvevia.ModAreaVars.UpdateAreaVariable(myArea, "LEG_TELE_RequirementType_" + sDestNo, "String", sType1);
+                    syvevia.ModAreaVars.UpdateAreaVariable(myArea, "LEG_TELE_DestType_" + sDestNo, "String", sDestType);
+                    syvevia.ModAreaVars.UpdateAreaVariable(myArea, "LEG_TELE_RequirementType_" + sDestNo, "String", sReqType);
 
                     syvevia.ModAreaVars.UpdateAreaVariable(myArea, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sDelayAnim);
 
@@ -1982,7 +1982,7 @@ namespace Rendalio_Teleport_Plugin
                     syvevia.ModAreaVars.UpdateAreaVariable(myArea, "LEG_TELE_SubRace_" + sDestNo, "Integer", "-1");
                     syvevia.ModAreaVars.UpdateAreaVariable(myArea, "LEG_TELE_Feat_" + sDestNo, "Integer", "-1");
 
-                    switch (sType1)
+                    switch (sReqType)
                     {
                         case "Item":
                             int iID = syvevia.ComboBoxes.Get2DARowFromArray(sListItemReq, sListItemName);
@@ -2053,10 +2053,10 @@ namespace Rendalio_Teleport_Plugin
             }
             else if (myType >= 5)
             {
-                temp = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Destinations", "Integer", sType);
-                if (temp != "")
+                sNoDest = syvevia.BlueprintVars.GetBluePrintVariable(myBlueprint, "LEG_TELE_Destinations", "Integer", sType);
+                if (sNoDest != "")
                 {
-                    int iNoDest = Convert.ToInt32(temp);
+                    int iNoDest = Convert.ToInt32(sNoDest);
                     for (int iDestCount = 1; iDestCount <= iNoDest; iDestCount++)
                     {
                         sDestNo = iDestCount.ToString();
@@ -2113,8 +2113,8 @@ namespace Rendalio_Teleport_Plugin
                 for (int iDestCount = 1; iDestCount <= iCountRow; iDestCount++)
                 {
                     sDestNo = iDestCount.ToString();
-                    string sDest = dataGridViewItems.Rows[iDestCount - 1].Cells[0].Value.ToString();
-                    string sType1 = dataGridViewItems.Rows[iDestCount - 1].Cells[1].Value.ToString();
+                    string sDestType = dataGridViewItems.Rows[iDestCount - 1].Cells[0].Value.ToString();
+                    string sReqType = dataGridViewItems.Rows[iDestCount - 1].Cells[1].Value.ToString();
                     string sListItemName = dataGridViewItems.Rows[iDestCount - 1].Cells[2].Value.ToString();
                     string sWPLocation = dataGridViewItems.Rows[iDestCount - 1].Cells[3].Value.ToString();
                     string sTPEffect = dataGridViewItems.Rows[iDestCount - 1].Cells[4].Value.ToString();
@@ -2152,8 +2152,8 @@ namespace Rendalio_Teleport_Plugin
                     }
 
                     syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_WPName_" + sDestNo, "String", sWPLocation, sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_DestType_" + sDestNo, "String", sDest, sType);
-                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_RequirementType_" + sDestNo, "String", sType1, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_DestType_" + sDestNo, "String", sDestType, sType);
+                    syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_RequirementType_" + sDestNo, "String", sReqType, sType);
 
                     syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_DelayAnimation_" + sDestNo, "String", sDelayAnim, sType);
 
@@ -2161,7 +2161,7 @@ namespace Rendalio_Teleport_Plugin
                     syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_SubRace_" + sDestNo, "Integer", "-1", sType);
                     syvevia.BlueprintVars.UpdateBluePrintVariable(myBlueprint, "LEG_TELE_Feat_" + sDestNo, "Integer", "-1", sType);
 
-                    switch (sType1)
+                    switch (sReqType)
                     {
                         case "Item":
                             int iID = syvevia.ComboBoxes.Get2DARowFromArray(sListItemReq, sListItemName);
