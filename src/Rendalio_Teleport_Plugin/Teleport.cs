@@ -461,29 +461,25 @@ namespace Rendalio_Teleport_Plugin
                                                 // numeric, or Convert.ToInt32 throws.
                                                 if (sTPEffect != "" && sTPEffect != "-1")
                                                 {
-                                                    string tEffect = "";
                                                     if (Convert.ToInt32(sTPEffect) <= (iVFXRowCount - 1))
                                                     {
-                                                        tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
+                                                        sFullDataEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
                                                     }
                                                     else
                                                     {
-                                                        tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iVFXRowCount));
+                                                        sFullDataEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iVFXRowCount));
                                                     }
-                                                    sFullDataEffect = tEffect;
                                                 }
                                                 if (sSpecialDelayEffect != "" && sSpecialDelayEffect != "-1")
                                                 {
-                                                    string tEffect = "";
                                                     if (Convert.ToInt32(sSpecialDelayEffect) <= (iVFXRowCount - 1))
                                                     {
-                                                        tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
+                                                        sFullDataSpecialDelay = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
                                                     }
                                                     else
                                                     {
-                                                        tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iVFXRowCount));
+                                                        sFullDataSpecialDelay = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iVFXRowCount));
                                                     }
-                                                    sFullDataSpecialDelay = tEffect;
                                                 }
                                                 if (sSkill != "" && sSkill != "-1")
                                                 {
@@ -673,29 +669,25 @@ namespace Rendalio_Teleport_Plugin
                                         int iVFXRowCount = TwoDAManager.Instance.Get("visualeffects").RowCount;
                                         if (sTPEffect != "" && sTPEffect != "-1")
                                         {
-                                            string tEffect = "";
                                             if (Convert.ToInt32(sTPEffect) <= (iVFXRowCount - 1))
                                             {
-                                                tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
+                                                sFullDataEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
                                             }
                                             else
                                             {
-                                                tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iVFXRowCount));
+                                                sFullDataEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iVFXRowCount));
                                             }
-                                            sFullDataEffect = tEffect;
                                         }
                                         if (sSpecialDelayEffect != "" && sSpecialDelayEffect != "-1")
                                         {
-                                            string tEffect = "";
                                             if (Convert.ToInt32(sSpecialDelayEffect) <= (iVFXRowCount - 1))
                                             {
-                                                tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
+                                                sFullDataSpecialDelay = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
                                             }
                                             else
                                             {
-                                                tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iVFXRowCount));
+                                                sFullDataSpecialDelay = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iVFXRowCount));
                                             }
-                                            sFullDataSpecialDelay = tEffect;
                                         }
                                         if (sSkill != "" && sSkill != "-1")
                                         {
@@ -876,29 +868,25 @@ namespace Rendalio_Teleport_Plugin
                                     int iVFXRowCount = TwoDAManager.Instance.Get("visualeffects").RowCount;
                                     if (sTPEffect != "" && sTPEffect != "-1")
                                     {
-                                        string tEffect = "";
                                         if (Convert.ToInt32(sTPEffect) <= (iVFXRowCount - 1))
                                         {
-                                            tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
+                                            sFullDataEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sTPEffect));
                                         }
                                         else
                                         {
-                                            tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iVFXRowCount));
+                                            sFullDataEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sTPEffect) - iVFXRowCount));
                                         }
-                                        sFullDataEffect = tEffect;
                                     }
                                     if (sSpecialDelayEffect != "" && sSpecialDelayEffect != "-1")
                                     {
-                                        string tEffect = "";
                                         if (Convert.ToInt32(sSpecialDelayEffect) <= (iVFXRowCount - 1))
                                         {
-                                            tEffect = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
+                                            sFullDataSpecialDelay = syvevia.ComboBoxes.Get2DARow("visualeffects", "LABEL", Convert.ToInt32(sSpecialDelayEffect));
                                         }
                                         else
                                         {
-                                            tEffect = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iVFXRowCount));
+                                            sFullDataSpecialDelay = syvevia.ComboBoxes.Get2DARow("sj_sef_browser", "NAME", (Convert.ToInt32(sSpecialDelayEffect) - iVFXRowCount));
                                         }
-                                        sFullDataSpecialDelay = tEffect;
                                     }
                                     if (sSkill != "" && sSkill != "-1")
                                     {
@@ -956,7 +944,6 @@ namespace Rendalio_Teleport_Plugin
             // renumbered at Finish. With no current cell, as in an empty grid, nothing is removed.
             if (dataGridViewItems.CurrentCell == null)
                 return;
-            string sRemove = dataGridViewItems.Rows[dataGridViewItems.CurrentCell.RowIndex].Cells[0].Value.ToString();
             dataGridViewItems.Rows.RemoveAt(dataGridViewItems.CurrentCell.RowIndex);
         }
 
@@ -1141,7 +1128,6 @@ namespace Rendalio_Teleport_Plugin
             foreach (NWN2ItemBlueprint item in NWN2GlobalBlueprintManager.GetBlueprintsOfType(NWN2ObjectType.Item, true, true, true))
             {
                 string sListItemName = syvevia.Utility.StripQuotes(item.LocalizedName.ToString());
-                string sListItemResRef = item.ResourceName.ToString();
 
                 comboBoxMulti.Items.Add(sListItemName);
             }
@@ -1173,7 +1159,6 @@ namespace Rendalio_Teleport_Plugin
         /// </summary>
         private void dataGridViewItems_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            string sRemove = dataGridViewItems.Rows[dataGridViewItems.CurrentCell.RowIndex].Cells[0].Value.ToString();
             int iRow = dataGridViewItems.CurrentCell.RowIndex;
 
             // ClearForm runs first so no field keeps a value from the previous edit.
