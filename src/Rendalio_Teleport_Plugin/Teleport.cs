@@ -2221,27 +2221,26 @@ namespace Rendalio_Teleport_Plugin
                 {
                     NWN2ItemBlueprint item = (NWN2ItemBlueprint)myBlueprint;
                     NWN2ItemPropertyInfo itemProp = new NWN2ItemPropertyInfo();
-                    TwoDAReference type = new TwoDAReference("iprp_spells", "Label", false, 335);
-                    TwoDAReference spellslots = new TwoDAReference("iprp_chargecost", "Label", false, 6);
+                    TwoDAReference spell = new TwoDAReference("iprp_spells", "Label", false, 335);
+                    TwoDAReference chargeCost = new TwoDAReference("iprp_chargecost", "Label", false, 6);
                     TwoDAReference property = new TwoDAReference("itemprops", "Label", false, 15);
                     itemProp.PropertyName = property;
-                    itemProp.Subtype = type;
-                    itemProp.CostValue = spellslots;
+                    itemProp.Subtype = spell;
+                    itemProp.CostValue = chargeCost;
 
-                    bool iFound = false;
-                    for (int pItem = item.Properties.Count, iCount = 0; iCount < pItem; iCount++)
+                    bool bFound = false;
+                    for (int iPropertyCount = item.Properties.Count, iCount = 0; iCount < iPropertyCount; iCount++)
                     {
                         if (item.Properties[iCount].PropertyName.ToString() == "Cast_Spell" || item.Properties[iCount].PropertyName.ToString() == "Cast Spell")
                         {
-                            iFound = true;
+                            bFound = true;
                         }
                     }
 
-                    if (!iFound)
+                    if (!bFound)
                     {
                         item.Properties.Add(itemProp);
-                        NWN2ItemTemplateData.ItemPropActivePref setting = NWN2ItemTemplateData.ItemPropActivePref.IsSpecial;
-                        item.ItemPropActivePreference = setting;
+                        item.ItemPropActivePreference = NWN2ItemTemplateData.ItemPropActivePref.IsSpecial;
                     }
 
                     // Charges of zero or below are raised to 1; positive charge counts are kept.
