@@ -14,7 +14,6 @@ namespace syvevia
         //Finds an ItemBlueprint when given the tag
         public static NWN2ItemBlueprint FindItemBlueprintByTag(string sTag)
         {
-            NWN2ItemBlueprint foundBlueprint;
             // Returns the first item whose tag matches, in the order the manager lists them. If
             // two blueprints share a tag, only the first is ever found.
             foreach (NWN2ItemBlueprint blueprint in NWN2GlobalBlueprintManager.GetBlueprintsOfType(NWN2ObjectType.Item))
@@ -23,8 +22,7 @@ namespace syvevia
                 // quotes. The comparison is exact and case-sensitive.
                 if (Utility.StripQuotes(blueprint.Tag.ToString()) == sTag)
                 {
-                    foundBlueprint = blueprint;
-                    return foundBlueprint;
+                    return blueprint;
                 }
             }
             return null;

@@ -507,14 +507,12 @@ namespace syvevia
         public static string Get2DARowFromArray(string sComboValue, List<string> sList)
         {
             int iCount = 0;
-            string sString;
 
             foreach (string rstXList in sList)
             {
                 if (sComboValue == rstXList)
                 {
-                    sString = Convert.ToString(iCount);
-                    return sString;
+                    return Convert.ToString(iCount);
                 }
                 iCount = iCount + 1;
             }
@@ -680,14 +678,12 @@ namespace syvevia
         public static string Get2DARowFromList(string sComboValue, List<string> sList)
         {
             int iCount = 0;
-            string sString;
 
             foreach (string rstXList in sList)
             {
                 if (sComboValue == rstXList)
                 {
-                    sString = Convert.ToString(iCount);
-                    return sString;
+                    return Convert.ToString(iCount);
                 }
                 iCount = iCount + 1;
             }
@@ -699,8 +695,7 @@ namespace syvevia
         /// </summary>
         public static int Get2DARowCount(string s2DAFile)
         {
-            TwoDAFile tsTemp = TwoDAManager.Instance.Get(s2DAFile);
-            return tsTemp.RowCount;
+            return TwoDAManager.Instance.Get(s2DAFile).RowCount;
         }
     }
 

@@ -58,14 +58,12 @@ namespace syvevia
 
         public MasterConfig()
         {
-            Utility cUtil = new Utility();
             NWN2GameModule myModule = NWN2ToolsetMainForm.App.Module;
 
             // The module's own folder is tried first. If the file is not there,
             // "leg_master_<module tag>.ini" is looked up relative to the process working
             // directory.
             string sPath = Path.Combine(myModule.Repository.DirectoryName, "leg_master.ini");
-            string sPathX = Path.Combine(myModule.Repository.DirectoryName, "leg_master.ini");
             
             if (!File.Exists(sPath))
             {
@@ -359,7 +357,6 @@ namespace syvevia
             // Found the same way as leg_master.ini: first the module folder, then
             // "leg_spawn_<module tag>.ini" relative to the working directory.
             string sPath = Path.Combine(myModule.Repository.DirectoryName, "leg_spawn.ini");
-            string sPathX = Path.Combine(myModule.Repository.DirectoryName, "leg_spawn.ini");
             
             if (!File.Exists(sPath))
             {

@@ -216,7 +216,7 @@ namespace syvevia
             placeableBlueprint.Static = false;
             placeableBlueprint.Usable = true;
             placeableBlueprint.HasInventory = false;
-            placeableBlueprint.Faction = (uint)0;
+            placeableBlueprint.Faction = 0;
             placeableBlueprint.Tint = oeiTintSet;
             placeableBlueprint.Interruptable = true;
             placeableBlueprint.InventorySize = (short)136;
@@ -311,7 +311,7 @@ namespace syvevia
             placeableBlueprint.Static = false;
             placeableBlueprint.Usable = true;
             placeableBlueprint.HasInventory = false;
-            placeableBlueprint.Faction = (uint)0;
+            placeableBlueprint.Faction = 0;
             placeableBlueprint.Tint = oeiTintSet;
             placeableBlueprint.Interruptable = true;
             placeableBlueprint.InventorySize = (short)136;
@@ -390,7 +390,7 @@ namespace syvevia
             placeableBlueprint.Static = false;
             placeableBlueprint.Usable = true;
             placeableBlueprint.HasInventory = false;
-            placeableBlueprint.Faction = (uint)0;
+            placeableBlueprint.Faction = 0;
             placeableBlueprint.Tint = oeiTintSet;
             placeableBlueprint.Interruptable = true;
             placeableBlueprint.InventorySize = (short)136;

@@ -8,21 +8,18 @@ namespace syvevia
     {
         public static string GetPluginVersion()
         {
-            string myVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            return myVersion;
+            return Assembly.GetExecutingAssembly().GetName().Version.ToString();
         }
 
         public static string GetPluginVersionMajMin()
         {
-            string myVersion = Assembly.GetExecutingAssembly().GetName().Version.Major.ToString() +
+            return Assembly.GetExecutingAssembly().GetName().Version.Major.ToString() +
                     "." + Assembly.GetExecutingAssembly().GetName().Version.Minor.ToString();
-            return myVersion;
         }
 
         public static string GetPluginName()
         {
-            string myName = Assembly.GetExecutingAssembly().GetName().Name.ToString();
-            return myName;
+            return Assembly.GetExecutingAssembly().GetName().Name;
         }
 
         /// <summary>

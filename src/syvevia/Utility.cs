@@ -51,10 +51,10 @@ namespace syvevia
 		/// </summary>
 		public static string GetCleanTagString(string sText)
 			{
-				sText = sText.ToString().Replace(" ", "");
+				sText = sText.Replace(" ", "");
 				sText = sText.ToLower();
-				sText = sText.ToString().Replace("'", "");
-                sText = sText.ToString().Replace(@"\", "");
+				sText = sText.Replace("'", "");
+                sText = sText.Replace(@"\", "");
 
 				return sText;
 			}
@@ -65,7 +65,7 @@ namespace syvevia
 		public static string GetCleanString(string sText)
 			{
 				// This replaces a single quote with an escaped single quote
-				sText = sText.ToString().Replace("'", "\\" + "'");
+				sText = sText.Replace("'", "\\" + "'");
 
 				return sText;
 			}
@@ -74,7 +74,7 @@ namespace syvevia
 			{
 
 				// This replaces a single slash with empty
-				sText = sText.ToString().Replace("\\", "");
+				sText = sText.Replace("\\", "");
 
 				return sText;
 			}
