@@ -133,7 +133,6 @@ namespace NWN2Toolset.NWN2.Data.Campaign
     /// <summary>A campaign: a folder of resources shared by its modules, with its own lists.</summary>
     public class NWN2Campaign
     {
-        public NWN2Campaign() { }
         public NWN2Campaign(string name, string directory)
         {
             Name = name;

@@ -594,7 +594,6 @@ namespace syvevia
         /// </summary>
         public static void PopulateSoundComboBox(ComboBox myCombo)
         {
-            OEIGenericCollectionWithEvents<IResourceEntry> oei = new OEIGenericCollectionWithEvents<IResourceEntry>();
 
             var resourceType = BWResourceTypes.GetResourceType("wav");
 
@@ -623,7 +622,6 @@ namespace syvevia
         {
             var resourceType = BWResourceTypes.GetResourceType("nss");
 
-            OEIGenericCollectionWithEvents<IResourceEntry> oei = new OEIGenericCollectionWithEvents<IResourceEntry>();
 
             var rep = NWN2ToolsetMainForm.App.Module.Repository;
             foreach (var item in rep.FindResourcesByType(resourceType))
@@ -631,10 +629,9 @@ namespace syvevia
                 myCombo.Items.Add(item.ToString());
             }
 
-            var camp = new NWN2Campaign();
             // ActiveCampaign is null when no campaign is loaded. The check below skips that
             // source.
-            camp = NWN2CampaignManager.Instance.ActiveCampaign;
+            var camp = NWN2CampaignManager.Instance.ActiveCampaign;
 
             if (camp != null)
             {

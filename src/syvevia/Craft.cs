@@ -248,7 +248,6 @@ namespace syvevia
             // blueprint is saved in the module, or the other way round.
             if (xMasterConfig.CampaignLevel == "TRUE")
             {
-                NWN2Campaign xCampaign = new NWN2Campaign();
                 resTemp = NWN2CampaignManager.Instance.ActiveCampaign.Repository.FindResource(resResource, uResType);
             }
             else
@@ -270,8 +269,7 @@ namespace syvevia
             }
             else
             {
-                NWN2Campaign xCampaign = new NWN2Campaign();
-                xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
                 string sMod = xCampaign.Repository.DirectoryName;
                 placeableBlueprint.Resource = new DirectoryResourceEntry(sTag + ".utp", new DirectoryResourceRepository(sMod));
                 xCampaign.Placeables.Add(placeableBlueprint);
@@ -335,7 +333,6 @@ namespace syvevia
             IResourceEntry resTemp;
             if (xMasterConfig.CampaignLevel == "TRUE")
             {
-                NWN2Campaign xCampaign = new NWN2Campaign();
                 resTemp = NWN2CampaignManager.Instance.ActiveCampaign.Repository.FindResource(resResource, uResType);
             }
             else
@@ -352,8 +349,7 @@ namespace syvevia
             }
             else
             {
-                NWN2Campaign xCampaign = new NWN2Campaign();
-                xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
                 string sMod = xCampaign.Repository.DirectoryName;
                 placeableBlueprint.Resource = new DirectoryResourceEntry(sTag + ".utp", new DirectoryResourceRepository(sMod));
                 xCampaign.Placeables.Add(placeableBlueprint);
@@ -414,7 +410,6 @@ namespace syvevia
             IResourceEntry resTemp;
             if (xMasterConfig.CampaignLevel == "TRUE")
             {
-                NWN2Campaign xCampaign = new NWN2Campaign();
                 resTemp = NWN2CampaignManager.Instance.ActiveCampaign.Repository.FindResource(resResource, uResType);
             }
             else
@@ -429,8 +424,7 @@ namespace syvevia
             }
             else
             {
-                NWN2Campaign xCampaign = new NWN2Campaign();
-                xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
                 string sMod = xCampaign.Repository.DirectoryName;
                 placeableBlueprint.Resource = new DirectoryResourceEntry(sTag + ".utp", new DirectoryResourceRepository(sMod));
                 xCampaign.Placeables.Add(placeableBlueprint);
@@ -486,7 +480,6 @@ namespace syvevia
             IResourceEntry resTemp;
             if (xMasterConfig.CampaignLevel == "TRUE")
             {
-                NWN2Campaign xCampaign = new NWN2Campaign();
                 resTemp = NWN2CampaignManager.Instance.ActiveCampaign.Repository.FindResource(resConvo, uResType);
             }
             else
@@ -534,8 +527,7 @@ namespace syvevia
             }
             else
             {
-                NWN2Campaign xCampaign = new NWN2Campaign();
-                xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
                 string sMod = xCampaign.Repository.DirectoryName;
                 creatureBlueprint.Resource = new DirectoryResourceEntry(sTag + ".utc", new DirectoryResourceRepository(sMod));
                 xCampaign.Creatures.Add(creatureBlueprint);
@@ -588,8 +580,7 @@ namespace syvevia
             }
             else
             {
-                NWN2Campaign xCampaign = new NWN2Campaign();
-                xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign xCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
                 string sMod = xCampaign.Repository.DirectoryName;
                 creatureBlueprint.Resource = new DirectoryResourceEntry(sTag + ".utc", new DirectoryResourceRepository(sMod));
                 xCampaign.Creatures.Add(creatureBlueprint);

@@ -234,9 +234,8 @@ namespace syvevia
 
             {
 
-                NWN2Campaign myCampaign = new NWN2Campaign();
 
-                myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 // ActiveCampaign is used directly. With no campaign open, DirectoryName is read
                 // from a null campaign.
@@ -465,9 +464,8 @@ namespace syvevia
 
             {
 
-                NWN2Campaign myCampaign = new NWN2Campaign();
 
-                myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
 
@@ -544,9 +542,8 @@ namespace syvevia
 
             {
 
-                NWN2Campaign myCampaign = new NWN2Campaign();
 
-                myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 myOnEnterScript = myCampaign.Repository.FindResource(myScriptResRef, myScriptBaseType);
 
@@ -588,9 +585,8 @@ namespace syvevia
 
             {
 
-                NWN2Campaign myCampaign = new NWN2Campaign();
 
-                myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
 
@@ -654,9 +650,8 @@ namespace syvevia
 
                 {
 
-                    NWN2Campaign myCampaign = new NWN2Campaign();
 
-                    myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                    NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                     myOnEnterScript = myCampaign.Repository.FindResource(myScriptResRef, myScriptBaseType);
 
@@ -816,9 +811,8 @@ namespace syvevia
 
             {
 
-                NWN2Campaign myCampaign = new NWN2Campaign();
 
-                myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
 
@@ -895,9 +889,8 @@ namespace syvevia
 
                         {
 
-                            NWN2Campaign myCampaign = new NWN2Campaign();
 
-                            myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                            NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                             myConvo = myCampaign.Repository.FindResource(myConvoResRef, myConvoType);
 
@@ -951,9 +944,8 @@ namespace syvevia
 
                 {
 
-                    NWN2Campaign myCampaign = new NWN2Campaign();
 
-                    myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                    NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                     myOnUsedScript = myCampaign.Repository.FindResource(myScriptResRef, myScriptBaseType);
 
@@ -1095,9 +1087,8 @@ namespace syvevia
 
                     {
 
-                        NWN2Campaign myCampaign = new NWN2Campaign();
 
-                        myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                        NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                         myConvo = myCampaign.Repository.FindResource(myConvoResRef, myConvoType);
 
@@ -1191,9 +1182,8 @@ namespace syvevia
 
             {
 
-                NWN2Campaign myCampaign = new NWN2Campaign();
 
-                myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
 
@@ -1304,9 +1294,8 @@ namespace syvevia
 
             {
 
-                NWN2Campaign myCampaign = new NWN2Campaign();
 
-                myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
 
@@ -1470,9 +1459,8 @@ namespace syvevia
 
             {
 
-                NWN2Campaign myCampaign = new NWN2Campaign();
 
-                myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
 
@@ -1552,9 +1540,8 @@ namespace syvevia
 
                 {
 
-                    NWN2Campaign myCampaign = new NWN2Campaign();
 
-                    myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                    NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                     myOnUsedScript = myCampaign.Repository.FindResource(myScriptResRef, myScriptBaseType);
 
@@ -1686,9 +1673,8 @@ namespace syvevia
 
             {
 
-                NWN2Campaign myCampaign = new NWN2Campaign();
 
-                myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
 
@@ -1794,9 +1780,8 @@ namespace syvevia
 
                     {
 
-                        NWN2Campaign myCampaign = new NWN2Campaign();
 
-                        myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                        NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                         myConvo = myCampaign.Repository.FindResource(myConvoResRef, myConvoType);
 
@@ -2186,9 +2171,8 @@ namespace syvevia
 
                     {
 
-                        NWN2Campaign myCampaign = new NWN2Campaign();
 
-                        myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                        NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                         myConvo = myCampaign.Repository.FindResource(myConvoResRef, myConvoType);
 
@@ -2230,9 +2214,8 @@ namespace syvevia
 
                 {
 
-                    NWN2Campaign myCampaign = new NWN2Campaign();
 
-                    myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                    NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                     myOnUsedScript = myCampaign.Repository.FindResource(myScriptResRef, myScriptBaseType);
 
@@ -2363,9 +2346,8 @@ namespace syvevia
 
                     {
 
-                        NWN2Campaign myCampaign = new NWN2Campaign();
 
-                        myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                        NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                         myConvo = myCampaign.Repository.FindResource(myConvoResRef, myConvoType);
 

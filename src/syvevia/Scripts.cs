@@ -92,14 +92,13 @@ namespace syvevia
             // If CampaignLevel is TRUE, we're working with a campaign level module
             if (myConfig.CampaignLevel == "TRUE")
             {
-                NWN2Campaign iCampaign = new NWN2Campaign();
-                iCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 // With no active campaign the lookup falls back to the module rather than failing,
                 // so the method returns null only when neither repository holds the script.
-                if (iCampaign != null)
+                if (myCampaign != null)
                 {
-                    entry = iCampaign.Repository.FindResource(ResRef, resType);
+                    entry = myCampaign.Repository.FindResource(ResRef, resType);
 
                     if (entry != null)
                         return entry;
@@ -150,13 +149,12 @@ namespace syvevia
                 // For a campaign level module, use the campaign repository
                 if (myConfig.CampaignLevel == "TRUE")
                 {
-                    NWN2Campaign iCampaign = new NWN2Campaign();
-                    iCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
-                    iCampaign.Repository.CreateResource(OriginalResRef, resType);
-                    iCampaign.Repository.CopyResource(OriginalScript, OriginalResRef);
+                    NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                    myCampaign.Repository.CreateResource(OriginalResRef, resType);
+                    myCampaign.Repository.CopyResource(OriginalScript, OriginalResRef);
                     // The path is built from the repository directory, so the text is read from
                     // the file on disk that backs the copied resource.
-                    tempFile = Path.Combine(iCampaign.Repository.DirectoryName, "tempscript" + ".nss");
+                    tempFile = Path.Combine(myCampaign.Repository.DirectoryName, "tempscript" + ".nss");
                 }
                 else
                 {
@@ -215,16 +213,15 @@ namespace syvevia
                 // For a campaign level module, use the campaign repository
                 if (myConfig.CampaignLevel == "TRUE")
                 {
-                    NWN2Campaign iCampaign = new NWN2Campaign();
-                    iCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
-                    iCampaign.Repository.CreateResource(RendalioResRef, resType);
+                    NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                    myCampaign.Repository.CreateResource(RendalioResRef, resType);
                     // The original is copied into tempscript so its text can be read from disk
                     // while the new file is written beside it.
-                    iCampaign.Repository.CreateResource(OriginalResRef, resType);
-                    iCampaign.Repository.CopyResource(OriginalScript, OriginalResRef);
-                    myTempFile = Path.Combine(iCampaign.Repository.DirectoryName, "tempscript" + ".nss");
+                    myCampaign.Repository.CreateResource(OriginalResRef, resType);
+                    myCampaign.Repository.CopyResource(OriginalScript, OriginalResRef);
+                    myTempFile = Path.Combine(myCampaign.Repository.DirectoryName, "tempscript" + ".nss");
 
-                    myRendalioFile = Path.Combine(iCampaign.Repository.DirectoryName, sScriptName + ".nss");
+                    myRendalioFile = Path.Combine(myCampaign.Repository.DirectoryName, sScriptName + ".nss");
                 }
                 else
                 {
@@ -294,9 +291,8 @@ namespace syvevia
                 // For a campaign level module, add it to the campaign
                 if (myConfig.CampaignLevel == "TRUE")
                 {
-                    NWN2Campaign iCampaign = new NWN2Campaign();
-                    iCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
-                    iCampaign.Scripts.Add(legScript);
+                    NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                    myCampaign.Scripts.Add(legScript);
                 }
                 else
                 {
@@ -333,9 +329,8 @@ namespace syvevia
 
             if (myConfig.CampaignLevel == "TRUE")
             {
-                NWN2Campaign iCampaign = new NWN2Campaign();
-                iCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
-                if (iCampaign.Scripts.Contains(myScript))
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                if (myCampaign.Scripts.Contains(myScript))
                 {
                     return true;
                 }
@@ -377,12 +372,11 @@ namespace syvevia
             // If CampaignLevel is TRUE, we're working with a campaign level module
             if (myConfig.CampaignLevel == "TRUE")
             {
-                NWN2Campaign iCampaign = new NWN2Campaign();
-                iCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+                NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
-                if (iCampaign != null)
+                if (myCampaign != null)
                 {
-                    entry = iCampaign.Repository.FindResource(ResRef, resType);
+                    entry = myCampaign.Repository.FindResource(ResRef, resType);
                     if (entry != null)
                         return new NWN2GameScript(entry);
                     else
