@@ -35,9 +35,9 @@ namespace syvevia
             {
                 NWN2ItemBlueprint itemWorking = null;
                 if (bTag)
-                    itemWorking = (NWN2ItemBlueprint)BlueprintSearch.FindItemBlueprintByTag(sResRef);
+                    itemWorking = BlueprintSearch.FindItemBlueprintByTag(sResRef);
                 else
-                    itemWorking = (NWN2ItemBlueprint)BlueprintSearch.FindItemBlueprintByResRef(sResRef, true, true, true);
+                    itemWorking = BlueprintSearch.FindItemBlueprintByResRef(sResRef, true, true, true);
                 // An unknown item is ignored without notice.
                 if (itemWorking == null)
                     return;
@@ -118,9 +118,9 @@ namespace syvevia
             {
                 INWN2Blueprint itemBlueprint = null;
                 if (!bTag)
-                    itemBlueprint = (NWN2ItemBlueprint)BlueprintSearch.FindItemBlueprintByResRef(sText, true, true, true);
+                    itemBlueprint = BlueprintSearch.FindItemBlueprintByResRef(sText, true, true, true);
                 else
-                    itemBlueprint = (NWN2ItemBlueprint)BlueprintSearch.FindItemBlueprintByTag(sText);
+                    itemBlueprint = BlueprintSearch.FindItemBlueprintByTag(sText);
                 if (itemBlueprint != null)
                 {
                     NWN2ItemBlueprint itemWorking = (NWN2ItemBlueprint)itemBlueprint;
@@ -624,9 +624,7 @@ namespace syvevia
         /// </summary>
         public static bool CheckItemExistsWithMsg(string sResRef)
         {
-            NWN2ItemBlueprint resWorking;
             INWN2Blueprint resBlueprint = NWN2GlobalBlueprintManager.FindBlueprint(NWN2ObjectType.Item, new OEIResRef(sResRef));
-            resWorking = ((NWN2ItemBlueprint)resBlueprint);
             if (resBlueprint != null)
             {
                 MessageBox.Show("An item with the Tag/Resref of " + sResRef + " already exists!", "Item Exists", MessageBoxButtons.OK, MessageBoxIcon.Hand);
