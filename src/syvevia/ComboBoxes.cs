@@ -302,18 +302,18 @@ namespace syvevia
             List<string> sList = new List<string>();
             TextInfo ti;
             string sReturn;
-            string sCellX;
+            string sConstant;
 
             for (var i = 0; i < iCount; i++)
             {
                 sCell = twoDAFile["LABEL"][i].ToString();
                 // Constant is read for every row, even for tables that only use LABEL.
-                sCellX = twoDAFile["Constant"][i].ToString();
+                sConstant = twoDAFile["Constant"][i].ToString();
 
                 switch (s2DAFile)
                 {
                     case "feat":
-                        sReturn = sCellX;
+                        sReturn = sConstant;
                         if (sReturn != "")
                         {
                             if (sReturn.Substring(0, 3) != "DEL")
@@ -374,17 +374,17 @@ namespace syvevia
             List<string> sReturnList = new List<string>();
             TextInfo ti;
             string sReturn;
-            string sCellX;
+            string sConstant;
 
             for (var i = 0; i < iCount; i++)
             {
                 sCell = twoDAFile["LABEL"][i].ToString();
-                sCellX = twoDAFile["Constant"][i].ToString();
+                sConstant = twoDAFile["Constant"][i].ToString();
 
                 switch (s2DAFile)
                 {
                     case "feat":
-                        sReturn = sCellX;
+                        sReturn = sConstant;
                         if (sReturn != "")
                         {
                             if (sReturn.Substring(0, 3) != "DEL")
@@ -508,9 +508,9 @@ namespace syvevia
         {
             int iCount = 0;
 
-            foreach (string rstXList in sList)
+            foreach (string sListItem in sList)
             {
-                if (sComboValue == rstXList)
+                if (sComboValue == sListItem)
                 {
                     return Convert.ToString(iCount);
                 }
@@ -676,9 +676,9 @@ namespace syvevia
         {
             int iCount = 0;
 
-            foreach (string rstXList in sList)
+            foreach (string sListItem in sList)
             {
-                if (sComboValue == rstXList)
+                if (sComboValue == sListItem)
                 {
                     return Convert.ToString(iCount);
                 }

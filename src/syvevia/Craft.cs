@@ -133,9 +133,9 @@ namespace syvevia
         /// Switches a recipe row between free-text entry (both text boxes shown) and picking from
         /// the combo box (combo and label shown). The hidden controls are always cleared too.
         /// </summary>
-        public static void Recipe_RefreshFields(TextBox textbox1, bool textboxvis1, TextBox textbox2, ComboBox combobox1, Label label1)
+        public static void Recipe_RefreshFields(TextBox textbox1, bool bTextBoxesVisible, TextBox textbox2, ComboBox combobox1, Label label1)
         {
-            if (textboxvis1)
+            if (bTextBoxesVisible)
             {
                 textbox1.Text = "";
                 textbox1.Visible = true;
@@ -163,10 +163,10 @@ namespace syvevia
         /// The stack check box follows the text boxes' visibility and is always unchecked
         /// afterwards.
         /// </summary>
-        public static void Recipe_RefreshFields(TextBox textbox1, bool textboxvis1, TextBox textbox2, ComboBox combobox1, Label label1, CheckBox checkboxstack)
+        public static void Recipe_RefreshFields(TextBox textbox1, bool bTextBoxesVisible, TextBox textbox2, ComboBox combobox1, Label label1, CheckBox checkboxstack)
         {
-            Recipe_RefreshFields(textbox1, textboxvis1, textbox2, combobox1, label1);
-            if (textboxvis1)
+            Recipe_RefreshFields(textbox1, bTextBoxesVisible, textbox2, combobox1, label1);
+            if (bTextBoxesVisible)
             { checkboxstack.Visible = true; }
             else
             { checkboxstack.Visible = false; }

@@ -41,11 +41,11 @@ namespace syvevia
                     OEIShared.Utils.HakPak myHak = new OEIShared.Utils.HakPak();
                     myHak.FileName = sHakName;
                     myModule.ModuleInfo.LoadHakPaks();
-                    foreach (OEIShared.Utils.HakPak iHak in myModule.ModuleInfo.HakPaks)
+                    foreach (OEIShared.Utils.HakPak hak in myModule.ModuleInfo.HakPaks)
                     {
-                        if (iHak.FileName == myHak.FileName)
+                        if (hak.FileName == myHak.FileName)
                         {
-                            myModule.ModuleInfo.HakPaks.Remove(iHak);
+                            myModule.ModuleInfo.HakPaks.Remove(hak);
                             // The loop stops after the first match, since removing from the list
                             // while enumerating it would throw.
                             break;
@@ -67,9 +67,9 @@ namespace syvevia
                     OEIShared.Utils.HakPak myHak = new OEIShared.Utils.HakPak();
                     myHak.FileName = sHakName;
                     Boolean bFound = false;
-                    foreach (OEIShared.Utils.HakPak iHak in myModule.ModuleInfo.HakPaks)
+                    foreach (OEIShared.Utils.HakPak hak in myModule.ModuleInfo.HakPaks)
                     {
-                        if (iHak.FileName == myHak.FileName)
+                        if (hak.FileName == myHak.FileName)
                         {
                             bFound = true;
                             break;

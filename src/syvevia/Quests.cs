@@ -1448,14 +1448,14 @@ namespace syvevia
                 while (myReader.Read())
                 {
                     String sQuestID = myReader.GetString(0);
-                    String myShiteVar = myReader.GetValue(1).ToString();
+                    String sTitle = myReader.GetValue(1).ToString();
                     // Rows with an empty title are skipped in all three collections at once, which
                     // keeps them aligned.
-                    if (myShiteVar != "")
+                    if (sTitle != "")
                     {
-                        myQuestList.Add(myShiteVar);
+                        myQuestList.Add(sTitle);
                         myQuestIDList.Add(sQuestID);
-                        myCombo.Items.Add(myShiteVar);
+                        myCombo.Items.Add(sTitle);
                     }
                 }
                 

@@ -36,7 +36,7 @@ namespace syvevia
         	int events;
 			string returnFlag = "";
 			String sEvents = BlueprintVars.GetBluePrintVariable(oCreature, "LEG_QUEST_SE_Events", "Integer", "NPC");
-			String type;
+			String sEventNo;
 				
             // If the event count is found, check each event for the death event
 			if (sEvents != "")
@@ -48,10 +48,10 @@ namespace syvevia
                 // Events are numbered from 1 to the count, and the first one marked Death wins.
                 for (int k = 1; k <= events; k++)
                 {
-                    type = k.ToString();
-					if(BlueprintVars.GetBluePrintVariable(oCreature, "LEG_QUEST_SE_MyEvent_" + type, "String", "NPC") == "Death")
+                    sEventNo = k.ToString();
+					if(BlueprintVars.GetBluePrintVariable(oCreature, "LEG_QUEST_SE_MyEvent_" + sEventNo, "String", "NPC") == "Death")
 						{
-							return type;
+							return sEventNo;
 						}
                 }
             }

@@ -24,12 +24,12 @@ namespace syvevia
                 // MasterConfig and reused on later reads of this instance.
                 if (_ConString == "" || _ConString == null)
                 {
-                    MasterConfig o = new MasterConfig();
-                    _ConString = "SERVER=" + o.Server + ";" +
-                        "PORT=" + o.Port + ";" +
-                        "DATABASE=" + o.Database + ";" +
-                        "UID=" + o.Uid + ";" +
-                        "PASSWORD=" + o.Password + ";";
+                    MasterConfig myMasterConfig = new MasterConfig();
+                    _ConString = "SERVER=" + myMasterConfig.Server + ";" +
+                        "PORT=" + myMasterConfig.Port + ";" +
+                        "DATABASE=" + myMasterConfig.Database + ";" +
+                        "UID=" + myMasterConfig.Uid + ";" +
+                        "PASSWORD=" + myMasterConfig.Password + ";";
                 }
                 return _ConString;
             }
@@ -46,9 +46,9 @@ namespace syvevia
             {
                 // A fresh instance is made on each call, so the connection string is rebuilt from
                 // MasterConfig every time.
-                SQLConnect o = new SQLConnect();
+                SQLConnect myConnect = new SQLConnect();
                 // The connection is disposed when the command fails as well.
-                using (MySqlConnection Conn = new MySqlConnection(o.ConString))
+                using (MySqlConnection Conn = new MySqlConnection(myConnect.ConString))
                 {
                     MySqlCommand cmdMySql = new MySqlCommand(sSQL, Conn);
                     Conn.Open();

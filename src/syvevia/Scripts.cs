@@ -502,7 +502,7 @@ namespace syvevia
                 }
 
                 // Define ourvariables to be used for processing
-                string t_eventScript = "";
+                string sEventScript = "";
                 // This is the handler script itself, assigned directly when the event has no
                 // script yet; it is null when the handler cannot be found.
                 IResourceEntry originalScript = GetScriptResource(sLegScript);
@@ -515,28 +515,28 @@ namespace syvevia
                     {
                         //Death
                         case EventType.OnDeath:
-                            t_eventScript = myBluePrint.OnDeath.ToString();
+                            sEventScript = myBluePrint.OnDeath.ToString();
                             break;
 
                         //Perception
                         case EventType.OnPerception:
-                            t_eventScript = myBluePrint.OnPerception.ToString();
+                            sEventScript = myBluePrint.OnPerception.ToString();
                             break;
 
                         //HeartBeat
                         case EventType.OnHeartBeat:
-                            t_eventScript = myBluePrint.OnHeartbeat.ToString();
+                            sEventScript = myBluePrint.OnHeartbeat.ToString();
                             break;
 
                         //OnSpawn
                         case EventType.OnSpawn:
-                            t_eventScript = myBluePrint.OnSpawnIn.ToString();
+                            sEventScript = myBluePrint.OnSpawnIn.ToString();
                             break;
                     }
                 }
 
                 //Next, see which option we are taking, checking as needed
-                if (t_eventScript == "") // The creature doesn't have an existing script, so just set it the new script
+                if (sEventScript == "") // The creature doesn't have an existing script, so just set it the new script
                 {
                     switch (myEvent)
                     {
@@ -564,8 +564,8 @@ namespace syvevia
                 else // the creature does have an existing script, so see if anything needs to be probes
                 {
                     // Test condition
-                    if (Regex.Match(t_eventScript, "lg_").Success || Regex.Match(t_eventScript, sLegScript).Success
-                        || CheckScriptPattern(eventScript, sLegScript) || Regex.Match(t_eventScript, "leg_ai_").Success)
+                    if (Regex.Match(sEventScript, "lg_").Success || Regex.Match(sEventScript, sLegScript).Success
+                        || CheckScriptPattern(eventScript, sLegScript) || Regex.Match(sEventScript, "leg_ai_").Success)
                     {
                         // Nothing was needed, so go on
                     }

@@ -83,7 +83,7 @@ namespace syvevia
         /// The seed is the low 32 bits of the current tick count, and this one generator is shared
         /// by both random helpers.
         /// </summary>
-        private static System.Random iRandom = new System.Random((int)DateTime.Now.Ticks);
+        private static System.Random myRandom = new System.Random((int)DateTime.Now.Ticks);
 
 
         public static int RandomNumber (int min, int max)
@@ -91,7 +91,7 @@ namespace syvevia
 
 			// The upper bound is exclusive, so RandomNumber(1, 6) returns 1 to 5; max must not be
 			// less than min.
-			return iRandom.Next(min, max);
+			return myRandom.Next(min, max);
 		}
 
 		public static string StripQuotes(string text)
@@ -136,7 +136,7 @@ namespace syvevia
 				for (int i = 0; i < size; i++)
 				{
 					//26 letters in the alfabet, ascii + 65 for the capital letters
-					ch = Convert.ToChar(Convert.ToInt32(Math.Floor(26 * iRandom.NextDouble() + 65)));
+					ch = Convert.ToChar(Convert.ToInt32(Math.Floor(26 * myRandom.NextDouble() + 65)));
 					builder.Append(ch);
 
 				}
