@@ -16,7 +16,7 @@ namespace syvevia
     public class BlueprintVars
     {
         //Adds a variable to any BluePrint
-        //Requires the BP, Variable name, variablee type as a string, value, BP type as a string
+        //Requires the BP, Variable name, variable type as a string, value, BP type as a string
         public static void AddBluePrintVariable(INWN2Blueprint myBluePrint, string sVariableName, string sVariableType, string sValue, string sBluePrintType)
         {
             // Creatures are selected with "NPC", not "Creature". If myBluePrint is not the class
@@ -38,7 +38,7 @@ namespace syvevia
             }
         }
         //Removes a variable from any BluePrint
-        //Requires the BP, Variable name, variablee type as a string, BP type as a string
+        //Requires the BP, Variable name, variable type as a string, BP type as a string
         public static string RemoveBluePrintVariable(INWN2Blueprint myBluePrint, string sVariableName, string sVariableType, string sBluePrintType)
         {
             // This stays empty on every path, so the return value carries no result.
@@ -63,7 +63,7 @@ namespace syvevia
         }
 
         //Updates a variable on any BluePrint
-        //Requires the BP, Variable name, variablee type as a string, value (string, converted if needed), BP type as a string
+        //Requires the BP, Variable name, variable type as a string, value (string, converted if needed), BP type as a string
         public static void UpdateBluePrintVariable(INWN2Blueprint myBluePrint, string sVariableName, string sVariableType, string sValue, string sBluePrintType)
         {
             // Update removes any variable with this name and then adds it again. An empty or null
@@ -85,7 +85,7 @@ namespace syvevia
             }
         }
         //Returns the value of a bluePrint variable as a string
-        //Requires the BP, Variable name, variablee type as a string, BP type as a string
+        //Requires the BP, Variable name, variable type as a string, BP type as a string
         public static string GetBluePrintVariable(INWN2Blueprint myBluePrint, string sVariableName, string sVariableType, string sBluePrintType)
         {
             // Returns "" when the kind string is unknown, when the variable is missing, or when
@@ -112,7 +112,7 @@ namespace syvevia
 
         //Creature BP Specific variables
         //Adds a variable to a creature blueprint
-        //Requires the BP, Variable name, variablee type as a string, value
+        //Requires the BP, Variable name, variable type as a string, value
         static void AddCreatureVariable(NWN2CreatureBlueprint myBluePrint, string sVar, string sType, string sValue)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -138,7 +138,7 @@ namespace syvevia
             myBluePrint.Variables.Add(newVar);
         }//add var
         //Removes a variable from a creature blueprint
-        //Requires the BP, Variable name, variablee type as a string
+        //Requires the BP, Variable name, variable type as a string
         static void RemoveCreatureVariable(NWN2CreatureBlueprint myBluePrint, string sVar, string sType)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -154,7 +154,7 @@ namespace syvevia
         }
 
         //Updates a variable on a creature blueprint
-        //Requires the BP, Variable name, variablee type as a string, value
+        //Requires the BP, Variable name, variable type as a string, value
         static void UpdateCreatureVariable(NWN2CreatureBlueprint myBluePrint, string sVar, string sType, string sValue)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -175,7 +175,7 @@ namespace syvevia
         }//updateCreatureVar
 
         //Gets a variable from a creature blueprint
-        //Requires the BP, Variable name, variablee type as a string
+        //Requires the BP, Variable name, variable type as a string
         //Returns blueprint variable value as a string
         static string GetCreatureVariable(NWN2CreatureBlueprint myBluePrint, string sVar, string sType)
         {
@@ -208,7 +208,7 @@ namespace syvevia
 
         //Placeable Variables
         //Adds a variable to a placeable blueprint
-        //Requires the BP, Variable name, variablee type as a string, value
+        //Requires the BP, Variable name, variable type as a string, value
         static void AddPlaceableVariable(NWN2PlaceableBlueprint myBluePrint, string sVar, string sType, string sValue)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -231,7 +231,7 @@ namespace syvevia
             myBluePrint.Variables.Add(newVar);
         }//add var
         //Removes a variable from a placeable blueprint
-        //Requires the BP, Variable name, variablee type as a string
+        //Requires the BP, Variable name, variable type as a string
         static void RemovePlaceableVariable(NWN2PlaceableBlueprint myBluePrint, string sVar, string sType)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -245,7 +245,7 @@ namespace syvevia
             }
         }
         //Updates a variable on a placeable blueprint
-        //Requires the BP, Variable name, variablee type as a string, value
+        //Requires the BP, Variable name, variable type as a string, value
         static void UpdatePlaceableVariable(NWN2PlaceableBlueprint myBluePrint, string sVar, string sType, string sValue)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -264,7 +264,7 @@ namespace syvevia
         }//updatePlaceableVar
 
         //Gets a variable from a placeable blueprint
-        //Requires the BP, Variable name, variablee type as a string
+        //Requires the BP, Variable name, variable type as a string
         //Returns blueprint variable value as a string
         static string GetPlaceableVariable(NWN2PlaceableBlueprint myBluePrint, string sVar, string sType)
         {
@@ -293,7 +293,7 @@ namespace syvevia
 
         //Item Variables
         //Adds a variable to an item blueprint
-        //Requires the BP, Variable name, variablee type as a string, value
+        //Requires the BP, Variable name, variable type as a string, value
         static void AddItemVariable(NWN2ItemBlueprint myBluePrint, string sVar, string sType, string sValue)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -316,7 +316,7 @@ namespace syvevia
             myBluePrint.Variables.Add(newVar);
         }//add var
         //Removes a variable from an item blueprint
-        //Requires the BP, Variable name, variablee type as a string
+        //Requires the BP, Variable name, variable type as a string
         static void RemoveItemVariable(NWN2ItemBlueprint myBluePrint, string sVar, string sType)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -330,7 +330,7 @@ namespace syvevia
             }
         }
         //Updates a variable on an item blueprint
-        //Requires the BP, Variable name, variablee type as a string, value
+        //Requires the BP, Variable name, variable type as a string, value
         static void UpdateItemVariable(NWN2ItemBlueprint myBluePrint, string sVar, string sType, string sValue)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -349,7 +349,7 @@ namespace syvevia
         }//updateItemVar
 
         //Gets a variable from an item blueprint
-        //Requires the BP, Variable name, variablee type as a string
+        //Requires the BP, Variable name, variable type as a string
         //Returns blueprint variable value as a string
         static string GetItemVariable(NWN2ItemBlueprint myBluePrint, string sVar, string sType)
         {
@@ -378,7 +378,7 @@ namespace syvevia
         //Trigger specific Variables
 
         //Adds a variable to a trigger blueprint
-        //Requires the BP, Variable name, variablee type as a string, value
+        //Requires the BP, Variable name, variable type as a string, value
         static void AddTriggerVariable(NWN2TriggerBlueprint myBluePrint, string sVar, string sType, string sValue)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -400,7 +400,7 @@ namespace syvevia
             myBluePrint.Variables.Add(newVar);
         }//add var
         //Removes a variable from a trigger blueprint
-        //Requires the BP, Variable name, variablee type as a string
+        //Requires the BP, Variable name, variable type as a string
         public static void RemoveTriggerVariable(NWN2TriggerBlueprint myBluePrint, string sVar, string sType)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -414,7 +414,7 @@ namespace syvevia
             }
         }
         //Updates a variable on a trigger blueprint
-        //Requires the BP, Variable name, variablee type as a string, value
+        //Requires the BP, Variable name, variable type as a string, value
          static void UpdateTriggerVariable(NWN2TriggerBlueprint myBluePrint, string sVar, string sType, string sValue)
         {
             NWN2ScriptVariable newVar = new NWN2ScriptVariable();
@@ -433,7 +433,7 @@ namespace syvevia
         }//updateTriggerVar
 
         //Gets a variable from a trigger blueprint
-        //Requires the BP, Variable name, variablee type as a string
+        //Requires the BP, Variable name, variable type as a string
         //Returns blueprint variable value as a string
         static string GetTriggerVariable(NWN2TriggerBlueprint myBluePrint, string sVar, string sType)
         {

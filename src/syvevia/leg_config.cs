@@ -41,7 +41,6 @@ namespace syvevia
         {
             NWN2GameModule module = NWN2ToolsetMainForm.App.Module;
             string toolsetsettings = Path.Combine(module.Repository.DirectoryName, "leg_quest.ini");
-            string installsettings = Path.Combine(module.Repository.DirectoryName, "leg_quest.ini");
             // Lookup order is module folder first, then the tagged file relative to the current
             // directory.
             if (!File.Exists(toolsetsettings))
@@ -221,7 +220,6 @@ namespace syvevia
         {
             NWN2GameModule module = NWN2ToolsetMainForm.App.Module;
             string toolsetsettings = Path.Combine(module.Repository.DirectoryName, "leg_banter.ini");
-            string installsettings = Path.Combine(module.Repository.DirectoryName, "leg_banter.ini");
             if (!File.Exists(toolsetsettings))
             {
                 if (File.Exists("leg_banter_" + ModuleInfo.GetModuleTag() + ".ini"))
@@ -313,7 +311,6 @@ namespace syvevia
         {
             NWN2GameModule module = NWN2ToolsetMainForm.App.Module;
             string toolsetsettings = Path.Combine(module.Repository.DirectoryName, "leg_tele.ini");
-            string installsettings = Path.Combine(module.Repository.DirectoryName, "leg_tele.ini");
             if (!File.Exists(toolsetsettings))
             {
                 if (File.Exists("leg_tele_" + ModuleInfo.GetModuleTag() + ".ini"))
@@ -425,7 +422,6 @@ namespace syvevia
         {
             NWN2GameModule module = NWN2ToolsetMainForm.App.Module;
             string toolsetsettings = Path.Combine(module.Repository.DirectoryName, "leg_ai.ini");
-            string installsettings = Path.Combine(module.Repository.DirectoryName, "leg_ai.ini");
             if (!File.Exists(toolsetsettings))
             {
                 if (File.Exists("leg_ai_" + ModuleInfo.GetModuleTag() + ".ini"))
@@ -489,7 +485,6 @@ namespace syvevia
         {
             NWN2GameModule module = NWN2ToolsetMainForm.App.Module;
             string toolsetsettings = Path.Combine(module.Repository.DirectoryName, "leg_loot.ini");
-            string installsettings = Path.Combine(module.Repository.DirectoryName, "leg_loot.ini");
             if (!File.Exists(toolsetsettings))
             {
                 if (File.Exists("leg_loot_" + ModuleInfo.GetModuleTag() + ".ini"))
@@ -584,7 +579,6 @@ namespace syvevia
         {
             NWN2GameModule module = NWN2ToolsetMainForm.App.Module;
             string toolsetsettings = Path.Combine(module.Repository.DirectoryName, "leg_info.ini");
-            string installsettings = Path.Combine(module.Repository.DirectoryName, "leg_info.ini");
             if (!File.Exists(toolsetsettings))
             {
                 if (File.Exists("leg_info_" + ModuleInfo.GetModuleTag() + ".ini"))
@@ -674,7 +668,6 @@ namespace syvevia
         {
             NWN2GameModule module = NWN2ToolsetMainForm.App.Module;
             string toolsetsettings = Path.Combine(module.Repository.DirectoryName, "leg_craft.ini");
-            string installsettings = Path.Combine(module.Repository.DirectoryName, "leg_craft.ini");
             if (!File.Exists(toolsetsettings))
             {
                 if (File.Exists("leg_craft_" + ModuleInfo.GetModuleTag() + ".ini"))
