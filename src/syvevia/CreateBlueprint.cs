@@ -234,7 +234,6 @@ namespace syvevia
 
             {
 
-
                 NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 // ActiveCampaign is used directly. With no campaign open, DirectoryName is read
@@ -464,7 +463,6 @@ namespace syvevia
 
             {
 
-
                 NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
@@ -542,7 +540,6 @@ namespace syvevia
 
             {
 
-
                 NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 myOnEnterScript = myCampaign.Repository.FindResource(myScriptResRef, myScriptBaseType);
@@ -584,7 +581,6 @@ namespace syvevia
             else
 
             {
-
 
                 NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
@@ -649,7 +645,6 @@ namespace syvevia
                 if (myMasterConfig.CampaignLevel == "TRUE")
 
                 {
-
 
                     NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
@@ -811,7 +806,6 @@ namespace syvevia
 
             {
 
-
                 NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
@@ -889,7 +883,6 @@ namespace syvevia
 
                         {
 
-
                             NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                             myConvo = myCampaign.Repository.FindResource(myConvoResRef, myConvoType);
@@ -943,7 +936,6 @@ namespace syvevia
                 if (myMasterConfig.CampaignLevel == "TRUE")
 
                 {
-
 
                     NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
@@ -1087,7 +1079,6 @@ namespace syvevia
 
                     {
 
-
                         NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                         myConvo = myCampaign.Repository.FindResource(myConvoResRef, myConvoType);
@@ -1181,7 +1172,6 @@ namespace syvevia
             else
 
             {
-
 
                 NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
@@ -1293,7 +1283,6 @@ namespace syvevia
             else
 
             {
-
 
                 NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
@@ -1459,7 +1448,6 @@ namespace syvevia
 
             {
 
-
                 NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
@@ -1539,7 +1527,6 @@ namespace syvevia
                 if (myMasterConfig.CampaignLevel == "TRUE")
 
                 {
-
 
                     NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
@@ -1673,7 +1660,6 @@ namespace syvevia
 
             {
 
-
                 NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                 var myFilePath = myCampaign.Repository.DirectoryName;
@@ -1779,7 +1765,6 @@ namespace syvevia
                     if (myMasterConfig.CampaignLevel == "TRUE")
 
                     {
-
 
                         NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
@@ -2171,7 +2156,6 @@ namespace syvevia
 
                     {
 
-
                         NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
                         myConvo = myCampaign.Repository.FindResource(myConvoResRef, myConvoType);
@@ -2213,7 +2197,6 @@ namespace syvevia
                 if (myMasterConfig.CampaignLevel == "TRUE")
 
                 {
-
 
                     NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
@@ -2345,7 +2328,6 @@ namespace syvevia
                     if (myMasterConfig.CampaignLevel == "TRUE")
 
                     {
-
 
                         NWN2Campaign myCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
 
